@@ -1,0 +1,53 @@
+/// <summary>
+/// Values are implicit, starting at DESTROY_ALIEN = 0. Inserting or reordering members shifts every
+/// value after that point.
+/// </summary>
+public enum MissionObjective
+{
+    DESTROY_ALIEN,
+    DESTROY_PIRATE,
+    DESTROY_PLAYER,
+    DESTROY_SUPER_ELITE,
+    DESTROY_SPACE_BLOB,
+    DESTROY_ASTEROID,
+    DESTROY_WISP,
+
+    AUTO_PILOT,
+    TELEPORT,
+    LAUNCH_WARHEAD,
+
+    PICKUP_ISOTOPE,
+    SELL_ISOTOPE,
+    SALVAGE_ISOTOPE,
+
+    ACTIVATE_JUMP_GATE,
+
+    REPAIR_SHIP,
+    INSTALL_MOD,
+    BUY_SHIP,
+    WEAPON_LAB,
+
+    CHANGE_WEAPON_OFFSET,
+
+    SHOW_BANK_SCREEN,
+    SHOW_STAR_MAP,
+    SHOW_SYSTEM_RADAR,
+    SHOW_OPTIONS_SCREEN,
+    SHOW_WEAPON_SCREEN,
+    SHOW_PLAYER_STAT_SCREEN,
+    SHOW_SHIP_STAT_SCREEN,
+    SHOW_SHIP_MOD_SCREEN,
+    SHOW_SHIP_ITEM_SCREEN,
+
+    WISP_ENERGY_DRAIN,
+
+    DELIVERY,
+
+    INTERACT_NPC,
+
+    INTERACT_JUMP_GATE,
+
+    SCAN_BROKEN_JUMP_GATE,
+
+    SCAN_OBJECT
+}
