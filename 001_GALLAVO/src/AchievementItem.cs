@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using ReaperCommon;
 
 /// <summary>
 /// One row of the achievement list: an icon, a name, a description and a check box that shows only

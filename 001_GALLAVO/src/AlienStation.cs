@@ -320,7 +320,7 @@ public class AlienStation : GameObject
             position.Y = 0;
 
             // Ships spawn only in the single-player inSpace state.
-            if (StateManager.gameState == State.inSpace)
+            if (StateManager.gameState == State.inSpaceSP)
             {
                 // Check to see if we can respawn a new ship
                 if (shipRespawnTimer < shipRespawnTime)

@@ -275,7 +275,7 @@ public class AlienSuperElite : GameObject
         if (attacker == Globals.player)
         {
             // A kill is only scored in these two modes.
-            if (StateManager.gameState == State.inSpaceAutoPlay ||
+            if (StateManager.gameState == State.inSpaceSP ||
                 StateManager.gameState == State.inSpaceDefense)
             {
                 Globals.player.ScoreSuperEliteKill(this);

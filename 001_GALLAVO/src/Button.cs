@@ -25,7 +25,7 @@ public class Button : UiElement
         /// Constructor
         /// </summary>
     public Button(float posX, float posY, float scale, string textureName, string toolTip, ClickEvent onLeftClickEvent, 
-                        ClickEvent onRightClickEvent, UiAlignment alignment, bool centered)
+                        ClickEvent onRightClickEvent, UiAlignment alignment, bool centered = false)
     {
         this.position.X = posX;
         this.position.Y = posY;

@@ -816,7 +816,7 @@ public class CPPN
     //Load the root variants into this Weapon. Indexed by an integer.
     public void LoadFromSpawningPool(int spawningPoolID)
     {
-        string filePath = Globals.IOPath + @"\Save\SpawningPool\cppn" + spawningPoolID.ToString() + ".txt";
+        string filePath = Globals.IOPath + @"/Save/SpawningPool/cppn" + spawningPoolID.ToString() + ".txt";
         if (LoadFromFile(filePath, cgNEATManager.biasNode, cgNEATManager.biasValue))
         {
             // A loaded weapon starts unscored, whatever the file held.
@@ -832,7 +832,7 @@ public class CPPN
     //Load an archived variant into this Weapon. Indexed by an integer.
     public void LoadFromArchive(int spawningPoolID)
     {
-        string filePath = Globals.IOPath + @"\Save\Archive\cppn" + spawningPoolID.ToString() + ".txt";
+        string filePath = Globals.IOPath + @"/Save/Archive/cppn" + spawningPoolID.ToString() + ".txt";
         if (LoadFromFile(filePath, cgNEATManager.biasNode, cgNEATManager.biasValue))
         {
             this.shotsFired = 0;
@@ -848,7 +848,7 @@ public class CPPN
     public void SaveToArchive()
     {
         int archiveId = cgNEATManager.GetNextArchiveID();
-        string filePath = Globals.IOPath + @"\Save\Archive\cppn" + archiveId.ToString() + ".txt";
+        string filePath = Globals.IOPath + @"/Save/Archive/cppn" + archiveId.ToString() + ".txt";
         if (SaveToFile(filePath))
         {
             MessageQueue.AddBigMessage("Saved to archive as " + filePath);
@@ -862,7 +862,7 @@ public class CPPN
     //Load a PVP archived variant into this Weapon. Indexed by an integer.
     public void LoadFromPVPArchive(int id)
     {
-        string filePath = Globals.IOPath + @"\Save\PVPArchive\cppn" + id.ToString() + ".txt";
+        string filePath = Globals.IOPath + @"/Save/PVPArchive/cppn" + id.ToString() + ".txt";
         if (LoadFromFile(filePath, cgNEATManager.biasNode, cgNEATManager.biasValue))
         {
             this.shotsFired = 0;

@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using ReaperCommon;
 
 /// <summary>
 /// Bubble of text that follows a GameObject on screen. It closes when its time to live runs out or

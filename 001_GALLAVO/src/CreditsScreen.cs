@@ -34,10 +34,10 @@ public static class CreditsScreen
         uiContainer.AddBitMap(new BitMap(455, 50, 1, "decor-credits-center", UiAlignment.LEFT_TOP));
         // Both buttons sit at x 16. Their y values are written as base plus 1, so Back lands at 18
         // and Pause 120 pixels lower at 138.
-        uiContainer.AddButton(new Button(16, 17 + 1, 1, "button-back", new ClickEvent(StateManager.BeginStateAtMainMenu), new ClickEvent(SoundManager.UIError), UiAlignment.LEFT_TOP));
+        uiContainer.AddButton(new Button(16, 17 + 1, 1, "button-back", null, new ClickEvent(StateManager.BeginStateAtMainMenu), new ClickEvent(SoundManager.UIError), UiAlignment.LEFT_TOP));
         // PressPauseButton is passed as this button's click event, so a click toggles the
         // scrolling of the credits list.
-        uiContainer.AddButton(new Button(16, 137 + 1, 1, "button-pause", new ClickEvent(PressPauseButton), new ClickEvent(SoundManager.UIError), UiAlignment.LEFT_TOP));
+        uiContainer.AddButton(new Button(16, 137 + 1, 1, "button-pause", null, new ClickEvent(PressPauseButton), new ClickEvent(SoundManager.UIError), UiAlignment.LEFT_TOP));
 
 
     }

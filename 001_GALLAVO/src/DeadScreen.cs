@@ -34,7 +34,7 @@ public static class DeadScreen
     public static void UpdateTextDeadPVE()
     {
         // These states get the respawn text; every other state is treated as a Defense Mode death.
-        if (StateManager.gameState == State.isDeadSP || StateManager.gameState == State.GAME_ENGINE_START || StateManager.gameState == State.isDeadMP || StateManager.gameState == State.inSpaceMP)
+        if (StateManager.gameState == State.isDeadSP || StateManager.gameState == State.inSpaceSP || StateManager.gameState == State.isDeadMP || StateManager.gameState == State.inSpaceMP)
         {
             // Example: a level 10 player sees 400 credits for the clone and 600 for the
             // deductible.

@@ -12,7 +12,7 @@ public static class Log
         //write to file
         try
         {
-            String logPathFileName = Globals.IOPath + @"\Save\" + "CrashLog.txt";
+            String logPathFileName = Globals.IOPath + @"/Save/" + "CrashLog.txt";
             using (System.IO.StreamWriter file = new System.IO.StreamWriter(logPathFileName, true))
             {
                 file.WriteLine();
@@ -63,7 +63,7 @@ public static class Log
         //write to file
         try
         {
-            String logPathFileName = Globals.IOPath + @"\Save\" + "DebugLog.txt";
+            String logPathFileName = Globals.IOPath + @"/Save/" + "DebugLog.txt";
             using (System.IO.StreamWriter file = new System.IO.StreamWriter(logPathFileName, true))
             {
                 file.WriteLine();

@@ -1,29 +1,6 @@
 using System;
 
 /// <summary>
-/// The type a mission listens for; ProcessObjective counts an event only when its type equals the
-/// mission's objectiveType.
-/// </summary>
-public enum MissionObjective
-{
-    objective_none,
-    objective_killAnyEnemies,
-    objective_killEnemiesBySpecies,    
-    objective_killAnyCapturable,
-    objective_killCapturableByClass,
-    objective_killCapturableByName,
-    objective_travelToZone,
-    objective_reconZones,
-    objective_viewerTakYuugo,
-    objective_viewerImperialAttack,
-    objective_viewerBentusiaConstruct,
-    objective_viewerPorroBeam,
-    objective_liberateStations,
-    objective_produceShips,
-    objective_constructStations
-};
-
-/// <summary>
 /// Counts matching events up to totalObjectives and pays its rewards once, on the event that
 /// reaches that total.
 /// </summary>
@@ -88,7 +65,7 @@ public class Mission
     /// </summary>
     public Mission(string name, string objective, string text, int objectiveZoneID,
         int xpReward, int creditsReward, Rank rankReward, int totalObjectives, 
-        MissionObjective objectiveType, string objectiveName)
+        MissionObjective objectiveType, string objectiveName = null)
     {
         this.name = name;
         this.objective = objective;

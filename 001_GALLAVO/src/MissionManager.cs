@@ -343,7 +343,7 @@ public static class MissionManager
     /// Objectives reach only the current mission. Events that match earlier or later missions are
     /// not recorded. Once the index is out of range, events are dropped.
     /// </summary>
-    public static void ProcessObjective(MissionObjective obj, int zoneId, string objectName)
+    public static void ProcessObjective(MissionObjective obj, int zoneId, string objectName = null)
     {
         if (currentMissionId < missionList.Count)
         {

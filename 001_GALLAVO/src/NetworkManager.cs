@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Microsoft.Xna.Framework;
-using System.Windows.Forms;
 using Lidgren.Network;
 
 /// <summary>
@@ -718,7 +717,7 @@ public static class NetworkManager
         try
             {
             NetBuffer msgBuffer = new NetBuffer();
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.serverDestroyedAlienStation);
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.killAlienStation);
             msgBuffer.WriteRangedInteger(0, 128, zoneID);
             msgBuffer.WriteRangedInteger(0, 128, stationID);
 
@@ -738,7 +737,7 @@ public static class NetworkManager
         try
             {
             NetBuffer msgBuffer = new NetBuffer();
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.serverDestroyedAlien);
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.killAlien);
             msgBuffer.WriteRangedInteger(0, 128, zoneID);
             msgBuffer.WriteRangedInteger(0, 128, alienID);
 
@@ -756,7 +755,7 @@ public static class NetworkManager
         try
             {
             NetBuffer msgBuffer = new NetBuffer();
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.serverDestroyedPirate);
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.killPirate);
             msgBuffer.WriteRangedInteger(0, 128, zoneID);
             msgBuffer.WriteRangedInteger(0, 128, pirateID);
 
@@ -774,7 +773,7 @@ public static class NetworkManager
         try
             {
             NetBuffer msgBuffer = new NetBuffer();
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.serverDestroyedGeonoid);
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.killGeonoid);
             msgBuffer.WriteRangedInteger(0, 128, zoneID);
             msgBuffer.WriteRangedInteger(0, 128, geonoidID);
 
@@ -792,7 +791,7 @@ public static class NetworkManager
         try
             {
             NetBuffer msgBuffer = new NetBuffer();
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.serverDestroyedPirateStation);
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.killPirateStation);
             msgBuffer.WriteRangedInteger(0, 128, zoneID);
             msgBuffer.WriteRangedInteger(0, 128, stationID);
 
@@ -1737,7 +1736,7 @@ public static class NetworkManager
 
             NetBuffer msgBuffer = new NetBuffer();
 
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.gameServerLoginRequestSteam);
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.gameServerLoginRequestWithSteam);
             msgBuffer.Write(SteamManager.steamName);
             msgBuffer.Write(SteamManager.steamID);
             // The request carries the store name, store ID and Globals.version. On rejection the
@@ -1996,7 +1995,7 @@ public static class NetworkManager
             {
             NetBuffer msgBuffer = new NetBuffer();
 
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.PlayerPositionUpdate);
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.playerPositionUpdate);
             msgBuffer.WriteRangedInteger(0, 128, Globals.player.playerID);
             // Positions are cast to int before packing, which truncates toward zero: 1234.9
             // becomes 1234 and -1234.9 becomes -1234. The zoneMin..zoneMax span of 2,000,000 takes
@@ -2035,7 +2034,7 @@ public static class NetworkManager
             {
             NetBuffer msgBuffer = new NetBuffer();
 
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.PlayerStatusUpdate);
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.playerStatusUpdate);
             msgBuffer.WriteRangedInteger(0, 128, Globals.player.playerID);
             msgBuffer.WriteRangedInteger(healthMin, healthMax, Globals.player.ship.currentShield);
             msgBuffer.WriteRangedInteger(healthMin, healthMax, Globals.player.ship.maxShield);
@@ -2132,7 +2131,7 @@ public static class NetworkManager
             {
             NetBuffer msgBuffer = new NetBuffer();
 
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.WeaponModify);
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.playerCppnPartialUpdate);
             msgBuffer.WriteRangedInteger(0, 128, Globals.player.playerID);
             msgBuffer.WriteRangedInteger(0, 2, weaponindex); 
             msgBuffer.Write(connectionIndex);
@@ -2161,8 +2160,8 @@ public static class NetworkManager
             {
             NetBuffer msgBuffer = new NetBuffer();
 
-            // The mods-and-items message is sent under the playerChangeShip type.
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.playerChangeShip);
+            // The mods-and-items message is sent under the playerMods type.
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.playerMods);
             msgBuffer.WriteRangedInteger(0, 128, Globals.player.playerID);
 
             // Mod counts travel in 0..32 (6 bits) and system levels in 1..1000 (10 bits).
@@ -2201,7 +2200,7 @@ public static class NetworkManager
             {
             NetBuffer msgBuffer = new NetBuffer();
 
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.playerAwardedCredits);
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.playerScores);
             msgBuffer.WriteRangedInteger(0, 128, Globals.player.playerID);
 
             // Everything after the two ranged header fields is written at full width, so the
@@ -2243,7 +2242,7 @@ public static class NetworkManager
             {
             NetBuffer msgBuffer = new NetBuffer();
 
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.serverWeaponDropRequest);
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.weaponDropRequest);
             msgBuffer.WriteRangedInteger(0, 128, Globals.player.playerID);
             msgBuffer.WriteRangedInteger(zoneMin, zoneMax, px);
             msgBuffer.WriteRangedInteger(zoneMin, zoneMax, pz);
@@ -2282,7 +2281,7 @@ public static class NetworkManager
             {
             NetBuffer msgBuffer = new NetBuffer();
 
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.playerKilled);
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.playerDied);
             // Unlike most messages here, this one carries no player ID; victim and killer are
             // identified by name. Any exception is swallowed without a message.
             msgBuffer.Write(Globals.player.name);
@@ -2358,7 +2357,7 @@ public static class NetworkManager
             {
             NetBuffer msgBuffer = new NetBuffer();
 
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.serverBlobDamageReport);
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.hitBlob);
             // pid may be -1, and damage is packed in 0..128000 (17 bits). The zone written is the
             // current zone's ID.
             msgBuffer.WriteRangedInteger(-1, 128, pid);
@@ -2380,7 +2379,7 @@ public static class NetworkManager
             {
             NetBuffer msgBuffer = new NetBuffer();
 
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.serverSuperEliteDamageReport);
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.hitSuperElite);
             msgBuffer.WriteRangedInteger(-1, 128, pid);
             msgBuffer.WriteRangedInteger(0, 128, ZoneManager.currentZone.zoneID);
             msgBuffer.WriteRangedInteger(0, 128000, damage);
@@ -2400,7 +2399,7 @@ public static class NetworkManager
             {
             NetBuffer msgBuffer = new NetBuffer();
 
-            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.requestPlayersInEachZone);
+            msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.playersInEachZoneRequest);
             msgBuffer.WriteRangedInteger(0, 128, Globals.player.playerID);
 
             netClient.SendMessage(msgBuffer, NetChannel.ReliableUnordered);

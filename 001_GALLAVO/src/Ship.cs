@@ -215,7 +215,7 @@ public class Ship
     }
 
     //ship stat string for the shop - uses price
-    public String ToStringStoreStats(bool showPrice)
+    public String ToStringStoreStats(bool showPrice = false)
     {
         //print trade-in price of current ship
         int adjustedPrice = price;

@@ -54,9 +54,9 @@ public static class SoundManager
 
     public static void Initialize()
     {
-        audioEngine = new AudioEngine(Globals.IOPath + @"\Content\Audio\gameAudio.xgs");
-        waveBank = new WaveBank(audioEngine, Globals.IOPath + @"\Content\Audio\Wave Bank.xwb");
-        soundBank = new SoundBank(audioEngine, Globals.IOPath + @"\Content\Audio\Sound Bank.xsb");
+        audioEngine = new AudioEngine(@"Content\Audio\gameAudio.xgs");
+        waveBank = new WaveBank(audioEngine, @"Content\Audio\Wave Bank.xwb");
+        soundBank = new SoundBank(audioEngine, @"Content\Audio\Sound Bank.xsb");
 
         // Categories must be fetched before the volume setters below, which write to them.
         soundCategoryDefault = audioEngine.GetCategory("Default");

@@ -17,7 +17,7 @@ public class StatList
     list = new List<StatListItem>();
   }
 
-  public StatListItem AddItem(float scale, string name, string value, string texName, ClickEvent clickEvent, string toolTip)
+  public StatListItem AddItem(float scale, string name, string value, string texName, ClickEvent clickEvent = null, string toolTip = null)
   {
     // Rows are stacked 60 units apart, scaled by uiScale. For example, the third item at scale 1
     // sits 120 below the list position.

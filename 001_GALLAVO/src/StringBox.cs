@@ -36,11 +36,11 @@ public class StringBox : UiElement
                         string text, 
                         Color color, 
                         SpriteFont font,
-                        UiAlignment alignment,
-                        bool centered,
-                        bool intOnly,
-                        int maxChars,
-                        float maxWidth)
+                        UiAlignment alignment = UiAlignment.LEFT_TOP,
+                        bool centered = false,
+                        bool intOnly = false,
+                        int maxChars = 0,
+                        float maxWidth = 0f)
     {
         this.position.X = posX;
         this.position.Y = posY;

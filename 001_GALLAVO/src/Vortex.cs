@@ -266,7 +266,7 @@ public class Vortex : GameObject
             }
 
             // "Own" vortexes damage player
-            if (StateManager.gameState == State.inSpace || StateManager.gameState == State.inSpaceMP)
+            if (StateManager.gameState == State.inSpaceSP || StateManager.gameState == State.inSpaceMP)
             {
                 // Reached only in the two in-space states. The player takes the full damage once
                 // per tick, with impact, sound and floating text at the player's position.

@@ -450,7 +450,7 @@ public class Zone {
         // Outside single-player play only the wisps spawn here. The counts are integer halves and
         // quarters: maxAlienStations 5 starts 2 stations, maxGeonoids 7 starts one batch, and
         // below 4 none start.
-        if (StateManager.gameState == GameState.SP_PlayState) {
+        if (StateManager.gameState == State.inSpaceSP) {
             for (int i = 0; i < maxAlienStations / 2; i++) {
                 SpawnAlienStation();
             }

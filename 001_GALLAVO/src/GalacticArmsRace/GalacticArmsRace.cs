@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using System.Windows.Forms;
 using System.IO;
 using System.Runtime.InteropServices;
 #endregion
@@ -91,7 +90,7 @@ namespace GalacticArmsRace
 
         protected override void Initialize()
         {
-            Globals.contentManager = new ContentManager(Services, "content");
+            Globals.contentManager = new ContentManager(Services, "Content");
             // The graphics device exists by this point, so the SpriteBatch can be built here.
             Globals.spriteBatch = new SpriteBatch(Globals.graphicsDevMgr.GraphicsDevice);
 
@@ -119,7 +118,7 @@ namespace GalacticArmsRace
         /// </summary>
         private void LoadGameSettings()
         {
-            string filepath = Globals.IOPath + @"\Save\Settings.txt";
+            string filepath = Globals.IOPath + @"/Save/Settings.txt";
 
             try
             {
@@ -212,7 +211,7 @@ namespace GalacticArmsRace
             settings = settings + "soundVolume " + SoundManager.soundEffectVolume.ToString(System.Globalization.CultureInfo.InvariantCulture) + Environment.NewLine;
             settings = settings + "musicVolume " + SoundManager.musicVolume.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
-            string filepath = Globals.IOPath + @"\Save\Settings.txt";
+            string filepath = Globals.IOPath + @"/Save/Settings.txt";
 
             try
             {
