@@ -9,7 +9,7 @@ dotnet build tests/Server.Tests/Server.Tests.csproj -nologo -v q || exit 1
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 mono "$runner" tests/Server.Tests/bin/Debug/net48/Server.Tests.dll -xml "$out/server.xml" -noshadow
 if [ -f tests/Client.Tests/Client.Tests.csproj ]; then
-  dotnet test tests/Client.Tests/Client.Tests.csproj -nologo --logger "trx;LogFileName=$out/client.trx" || true
+  dotnet test tests/Client.Tests/Client.Tests.csproj -nologo --logger "trx;LogFileName=$out/client.trx" || [ -f "$out/client.trx" ] || exit 1
 fi
 python3 - "$out" <<'PY'
 import glob, re, sys

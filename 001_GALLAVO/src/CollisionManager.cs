@@ -166,6 +166,13 @@ public static class CollisionManager
                 CollisionManager.BoundProjectile(p);
         }
 
+        // geonoid
+        foreach (GeonoidProjectile p in Globals.geonoidProjectileList)
+        {
+            if (p.active)
+                CollisionManager.BoundProjectile(p);
+        }
+
         // DRONES
         foreach (AlienDrone p in Globals.alienDroneList)
         {

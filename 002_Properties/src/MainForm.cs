@@ -76,6 +76,7 @@ public class MainForm : Form
         // Globals receives this form ahead of the other managers, and InitMainTab runs last
         // because it reads the server name, message, player limit and lists those managers set up.
         InitializeComponent();
+        CreateHandle(); // the log writers' BeginInvoke needs the window handle before the managers log
         SetTitle();
         InitHelpTab();
         Globals.Initialize(this);

@@ -107,13 +107,13 @@ public class ChaseCamera
 
     public void Update()
     {
-        // Globals.timeElapsed is scaled by 0.001 here. The clamp caps one step at 0.5, so a long
+        // Globals.timeElapsed is scaled by 0.001 here. The clamp caps one update at 0.5, so a long
         // stall cannot fling the spring far past its target.
-        float timeStep = Globals.timeElapsed * 0.001f;
+        float timeLeft = Globals.timeElapsed * 0.001f;
 
         // Prevent camera jumping.
-        if (timeStep > this.maxTimeLag)
-            timeStep = this.maxTimeLag;
+        if (timeLeft > this.maxTimeLag)
+            timeLeft = this.maxTimeLag;
 
         if( this.followPlayer ) {
             chasePosition = Globals.player.position;
@@ -125,15 +125,21 @@ public class ChaseCamera
 
         UpdateWorldPositions();
 
-        Vector3 stretch = position - desiredPosition;
-        // This is a Hooke spring with linear damping. Per unit mass it gives 120 stiffness and 20
-        // damping. Critical damping would be about 548, so 500 leaves a slight overshoot.
-        Vector3 force = (-stiffness * stretch) - (damping * velocity);
-        Vector3 acceleration = force / mass;
-        // Velocity is updated before position, so the new velocity already moves the camera in
-        // this step.
-        velocity += acceleration * timeStep;
-        position += velocity * timeStep;
+        // Stepped in slices of at most 0.05: one step much longer than that (a low frame rate)
+        // swings the spring wider each frame until the camera is lost.
+        for (; timeLeft > 0; timeLeft -= 0.05f)
+        {
+            float timeStep = Math.Min(timeLeft, 0.05f);
+            Vector3 stretch = position - desiredPosition;
+            // This is a Hooke spring with linear damping. Per unit mass it gives 120 stiffness and
+            // 20 damping. Critical damping would be about 548, so 500 leaves a slight overshoot.
+            Vector3 force = (-stiffness * stretch) - (damping * velocity);
+            Vector3 acceleration = force / mass;
+            // Velocity is updated before position, so the new velocity already moves the camera
+            // in this step.
+            velocity += acceleration * timeStep;
+            position += velocity * timeStep;
+        }
         
         UpdateMatrices();
     }
