@@ -4,38 +4,13 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 /// <summary>
-/// Explosion's larger sibling, for ships, stations and warheads: more, bigger and longer-lived fire
-/// and smoke, more debris, and a flat blast wave that grows and fades on the XZ plane. Pooled like
-/// Explosion: Spawn and SpawnWarheadBlast reset the existing particles.
+/// Explosion's larger sibling, for ships, stations and warheads: several explosions' fire, smoke
+/// and debris at one spot, and a flat blast wave that grows and fades on the XZ plane. Pooled like
+/// Explosion: Spawn and SpawnWarheadBlast reset the existing explosions.
 /// </summary>
 public class BigExplosion : GameObject
 {
-  static int numberOfParticles = 20;
-  static int numberOfDebris = 30;
-
-  static float fireMaxSpeed = 6f;
-  static float fireMinScale = 1.5f;
-  static float fireMaxScale = 4f;
-  static float fireMinLife = 1200f;     // in milliseconds
-  static float fireMaxLife = 2400f;     // in milliseconds
-  static float fireDecayRate = 0.999f;
-  static float fireExpansionRate = 1.001f;
-  static float fireRotationRate = 0.005f;
-
-  static float smokeMaxSpeed = 4f;
-  static float smokeMinScale = 1.5f;
-  static float smokeMaxScale = 4f;
-  static float smokeMinLife = 1200f;     // in milliseconds
-  static float smokeMaxLife = 2400f;     // in milliseconds
-  static float smokeDecayRate = 0.999f;
-  static float smokeExpansionRate = 1.001f;
-  static float smokeRotationRate = 0.001f;
-
-  static float debrisMaxSpeed = 30f;
-  static float debrisMinLife = 1500f;     // in milliseconds
-  static float debrisMaxLife = 2400f;     // in milliseconds
-  static float debrisMaxRotationRate = 0.002f;
-  static float debrisFriction = 0.9999f;
+  static int numberOfExplosions = 3;
 
   /// <summary>
   /// The blast wave grows from nothing to its radius over the explosion's life while its alpha
@@ -43,6 +18,7 @@ public class BigExplosion : GameObject
   /// </summary>
   static float blastWaveRadius = 15000f;
   static float warheadBlastWaveRadius = 50000f;
+  static float blastWaveLife = 1600f;     // in milliseconds, as long as an Explosion lasts
   float maxBlastWaveRadius;
   float blastWaveScale;
   float blastWaveAlpha;
@@ -50,16 +26,7 @@ public class BigExplosion : GameObject
 
   float ttlTimer;
 
-  ExplosionParticle[] fireParticleList;
-  ExplosionParticle[] smokeParticleList;
-  DebrisParticle[] debrisParticleList;
-
-  static Texture2D fireTexture = null;
-  static Texture2D smokeTexture = null;
-
-  static Vector4 colorVector = new Vector4(1, 1, 1, 1);
-  static Color color = new Color();
-  static Vector2 origin = Vector2.Zero;
+  Explosion[] explosionList;
 
   static VertexBuffer vBuffer = null;
   static BasicEffect basicEffect = null;
@@ -70,14 +37,6 @@ public class BigExplosion : GameObject
 
     ttlTimer = 0;
     active = false;
-
-    if (fireTexture == null || smokeTexture == null)
-    {
-      fireTexture = TextureMgr.GetTextureByName("explosion-01");
-      smokeTexture = TextureMgr.GetTextureByName("smoke-01");
-      origin.X = fireTexture.Width / 2;
-      origin.Y = fireTexture.Height / 2;
-    }
 
     if (basicEffect == null)
     {
@@ -101,28 +60,16 @@ public class BigExplosion : GameObject
       vBuffer.SetData<VertexPositionTexture>(verts);
     }
 
-    fireParticleList = new ExplosionParticle[numberOfParticles];
-    for (int i = 0; i < numberOfParticles; i++)
+    explosionList = new Explosion[numberOfExplosions];
+    for (int i = 0; i < numberOfExplosions; i++)
     {
-      fireParticleList[i] = new ExplosionParticle();
-    }
-
-    smokeParticleList = new ExplosionParticle[numberOfParticles];
-    for (int i = 0; i < numberOfParticles; i++)
-    {
-      smokeParticleList[i] = new ExplosionParticle();
-    }
-
-    debrisParticleList = new DebrisParticle[numberOfDebris];
-    for (int i = 0; i < numberOfDebris; i++)
-    {
-      debrisParticleList[i] = new DebrisParticle();
+      explosionList[i] = new Explosion();
     }
   }
 
   public void Spawn(Vector3 position)
   {
-    SpawnParticles(position);
+    SpawnExplosions(position);
     maxBlastWaveRadius = blastWaveRadius;
   }
 
@@ -131,11 +78,11 @@ public class BigExplosion : GameObject
   /// </summary>
   public void SpawnWarheadBlast(Vector3 position)
   {
-    SpawnParticles(position);
+    SpawnExplosions(position);
     maxBlastWaveRadius = warheadBlastWaveRadius;
   }
 
-  void SpawnParticles(Vector3 position)
+  void SpawnExplosions(Vector3 position)
   {
     this.position = position;
 
@@ -149,48 +96,9 @@ public class BigExplosion : GameObject
     blastWaveAlpha = 1f;
     blastWaveRotation = RNG.GetRandomFloat(-MathHelper.Pi, MathHelper.Pi);
 
-    foreach (ExplosionParticle particle in fireParticleList)
+    foreach (Explosion explosion in explosionList)
     {
-      particle.active = true;
-      particle.position = position;
-      particle.velocity.X = RNG.GetRandomFloat(-fireMaxSpeed, fireMaxSpeed);
-      particle.velocity.Y = RNG.GetRandomFloat(-fireMaxSpeed, fireMaxSpeed);
-      particle.velocity.Z = RNG.GetRandomFloat(-fireMaxSpeed, fireMaxSpeed);
-      particle.rotation = RNG.GetRandomFloat(-MathHelper.Pi, MathHelper.Pi);
-      particle.rotationRate = RNG.GetRandomFloat(-fireRotationRate, fireRotationRate);
-      particle.scale = RNG.GetRandomFloat(fireMinScale, fireMaxScale);
-      particle.ttl = RNG.GetRandomFloat(fireMinLife, fireMaxLife);
-      particle.ttlTimer = 0f;
-      particle.alpha = 1f;
-    }
-    foreach (ExplosionParticle particle in smokeParticleList)
-    {
-      particle.active = true;
-      particle.position = position;
-      particle.velocity.X = RNG.GetRandomFloat(-smokeMaxSpeed, smokeMaxSpeed);
-      particle.velocity.Y = RNG.GetRandomFloat(-smokeMaxSpeed, smokeMaxSpeed);
-      particle.velocity.Z = RNG.GetRandomFloat(-smokeMaxSpeed, smokeMaxSpeed);
-      particle.rotation = RNG.GetRandomFloat(-MathHelper.Pi, MathHelper.Pi);
-      particle.rotationRate = RNG.GetRandomFloat(-smokeRotationRate, smokeRotationRate);
-      particle.scale = RNG.GetRandomFloat(smokeMinScale, smokeMaxScale);
-      particle.ttl = RNG.GetRandomFloat(smokeMinLife, smokeMaxLife);
-      particle.ttlTimer = 0f;
-      particle.alpha = 1f;
-    }
-    foreach (DebrisParticle particle in debrisParticleList)
-    {
-      particle.active = true;
-      particle.position = position;
-      particle.velocity.X = RNG.GetRandomFloat(-debrisMaxSpeed, debrisMaxSpeed);
-      particle.velocity.Y = RNG.GetRandomFloat(-debrisMaxSpeed, debrisMaxSpeed);
-      particle.velocity.Z = RNG.GetRandomFloat(-debrisMaxSpeed, debrisMaxSpeed);
-      particle.rotation = RNG.GetRandomFloat(-MathHelper.Pi, MathHelper.Pi);
-      particle.rotationRate = RNG.GetRandomFloat(-debrisMaxRotationRate, debrisMaxRotationRate);
-      particle.ttl = RNG.GetRandomFloat(debrisMinLife, debrisMaxLife);
-      particle.ttlTimer = 0f;
-
-      particle.textureOrigin.X = RNG.GetRandomInt(0, 64);
-      particle.textureOrigin.Y = RNG.GetRandomInt(0, 64);
+      explosion.Spawn(position);
     }
   }
 
@@ -198,67 +106,19 @@ public class BigExplosion : GameObject
   {
     ttlTimer += Globals.timeElapsed;
 
-    // The whole explosion ends with the longest-lived smoke.
-    if (ttlTimer > smokeMaxLife)
+    if (ttlTimer > blastWaveLife)
     {
       active = false;
       return;
     }
 
-    float life = ttlTimer / smokeMaxLife;
+    float life = ttlTimer / blastWaveLife;
     blastWaveScale = MathHelper.Lerp(0f, maxBlastWaveRadius, life);
     blastWaveAlpha = MathHelper.Lerp(1f, 0f, life);
 
-    foreach (ExplosionParticle particle in fireParticleList)
+    foreach (Explosion explosion in explosionList)
     {
-      if (particle.active)
-      {
-        particle.ttlTimer += Globals.timeElapsed;
-        if (particle.ttlTimer > particle.ttl)
-        {
-          particle.active = false;
-          continue;
-        }
-        particle.velocity *= (float)Math.Pow(fireDecayRate, Globals.timeElapsed);
-        particle.scale *= (float)Math.Pow(fireExpansionRate, Globals.timeElapsed);
-        particle.position += particle.velocity * Globals.timeElapsed;
-        particle.rotation += fireRotationRate * Globals.timeElapsed;
-
-        particle.alpha *= (float)Math.Pow(fireDecayRate, Globals.timeElapsed);
-      }
-    }
-    foreach (ExplosionParticle particle in smokeParticleList)
-    {
-      if (particle.active)
-      {
-        particle.ttlTimer += Globals.timeElapsed;
-        if (particle.ttlTimer > particle.ttl)
-        {
-          particle.active = false;
-          continue;
-        }
-        particle.velocity *= (float)Math.Pow(smokeDecayRate, Globals.timeElapsed);
-        particle.scale *= (float)Math.Pow(smokeExpansionRate, Globals.timeElapsed);
-        particle.position += particle.velocity * Globals.timeElapsed;
-        particle.rotation += smokeRotationRate * Globals.timeElapsed;
-
-        particle.alpha *= (float)Math.Pow(smokeDecayRate, Globals.timeElapsed);
-      }
-    }
-    foreach (DebrisParticle particle in debrisParticleList)
-    {
-      if (particle.active)
-      {
-        particle.ttlTimer += Globals.timeElapsed;
-        if (particle.ttlTimer > particle.ttl)
-        {
-          particle.active = false;
-          continue;
-        }
-        particle.velocity *= debrisFriction;
-        particle.position += particle.velocity * Globals.timeElapsed;
-        particle.rotation += particle.rotationRate * Globals.timeElapsed;
-      }
+      if (explosion.active) explosion.Update();
     }
   }
 
@@ -267,53 +127,9 @@ public class BigExplosion : GameObject
   /// </summary>
   public void Draw()
   {
-    Vector3 projectedCoordinates;
-    Vector2 drawCoordinates;
-
-    foreach (ExplosionParticle particle in fireParticleList)
+    foreach (Explosion explosion in explosionList)
     {
-      if (particle.active)
-      {
-        projectedCoordinates = Globals.graphicsDevMgr.GraphicsDevice.Viewport.Project(particle.position, Globals.chaseCamera.projectionMatrix,
-          Globals.chaseCamera.viewMatrix, Matrix.Identity);
-        drawCoordinates.X = projectedCoordinates.X;
-        drawCoordinates.Y = projectedCoordinates.Y;
-
-        colorVector.W = particle.alpha;
-        color = new Color(colorVector);
-
-        Globals.spriteBatch.Draw(fireTexture, drawCoordinates, null, color,
-          particle.rotation, origin, particle.scale, SpriteEffects.None, 0);
-      }
-    }
-    foreach (ExplosionParticle particle in smokeParticleList)
-    {
-      if (particle.active)
-      {
-        projectedCoordinates = Globals.graphicsDevMgr.GraphicsDevice.Viewport.Project(particle.position, Globals.chaseCamera.projectionMatrix,
-          Globals.chaseCamera.viewMatrix, Matrix.Identity);
-        drawCoordinates.X = projectedCoordinates.X;
-        drawCoordinates.Y = projectedCoordinates.Y;
-
-        colorVector.W = particle.alpha;
-        color = new Color(colorVector);
-
-        Globals.spriteBatch.Draw(smokeTexture, drawCoordinates, null, color,
-          particle.rotation, origin, particle.scale, SpriteEffects.None, 0);
-      }
-    }
-    foreach (DebrisParticle particle in debrisParticleList)
-    {
-      if (particle.active)
-      {
-        projectedCoordinates = Globals.graphicsDevMgr.GraphicsDevice.Viewport.Project(particle.position, Globals.chaseCamera.projectionMatrix,
-          Globals.chaseCamera.viewMatrix, Matrix.Identity);
-        drawCoordinates.X = projectedCoordinates.X;
-        drawCoordinates.Y = projectedCoordinates.Y;
-
-        Globals.spriteBatch.Draw(particle.texture, drawCoordinates, null, Color.White,
-          particle.rotation, particle.textureOrigin, 1.5f, SpriteEffects.None, 0);
-      }
+      if (explosion.active) explosion.Draw();
     }
   }
 

@@ -13,7 +13,7 @@ public static class MineVexLogoScreen
     /// <summary>
     /// In the milliseconds of Globals.timeElapsed; the first and last fadeTime of it are fades.
     /// </summary>
-    static readonly float displayTime = 6000;
+    internal static readonly float displayTime = 6000;
     static readonly float fadeTime = 1000;
 
     public static void Show()
@@ -33,6 +33,14 @@ public static class MineVexLogoScreen
     }
 
     public static void Draw()
+    {
+        DrawLogo(texture, timer);
+    }
+
+    /// <summary>
+    /// The fade and the centred logo, shared with ValdaviaLogoScreen.
+    /// </summary>
+    internal static void DrawLogo(Texture2D texture, float timer)
     {
         float alpha = 1;
         if (timer < fadeTime)

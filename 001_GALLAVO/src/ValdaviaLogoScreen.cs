@@ -10,11 +10,6 @@ public static class ValdaviaLogoScreen
 {
     static Texture2D texture;
     static float timer;
-    /// <summary>
-    /// In the milliseconds of Globals.timeElapsed; the first and last fadeTime of it are fades.
-    /// </summary>
-    static readonly float displayTime = 6000;
-    static readonly float fadeTime = 1000;
 
     public static void Show()
     {
@@ -26,7 +21,7 @@ public static class ValdaviaLogoScreen
     public static void Update()
     {
         timer += Globals.timeElapsed;
-        if (timer > displayTime)
+        if (timer > MineVexLogoScreen.displayTime)
         {
             StateManager.BeginStateAtMainMenu();
         }
@@ -34,23 +29,6 @@ public static class ValdaviaLogoScreen
 
     public static void Draw()
     {
-        float alpha = 1;
-        if (timer < fadeTime)
-        {
-            alpha = timer / fadeTime;
-        }
-        else if (timer > displayTime - fadeTime)
-        {
-            alpha = (displayTime - timer) / fadeTime;
-        }
-        alpha = MathHelper.Clamp(alpha, 0, 1);
-
-        // Centred on the back buffer at the UI scale, over the black clear.
-        Vector2 origin = new Vector2(texture.Width * 0.5f, texture.Height * 0.5f);
-        Vector2 position = new Vector2((int)(Globals.graphicsDevMgr.PreferredBackBufferWidth * 0.5f), (int)(Globals.graphicsDevMgr.PreferredBackBufferHeight * 0.5f));
-
-        Globals.spriteBatch.Begin();
-        Globals.spriteBatch.Draw(texture, position, null, Color.White * alpha, 0, origin, UIManager.uiScale, SpriteEffects.None, 0);
-        Globals.spriteBatch.End();
+        MineVexLogoScreen.DrawLogo(texture, timer);
     }
 }
