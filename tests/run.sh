@@ -1,9 +1,10 @@
 #!/usr/bin/env bash
 # Builds both programs, the stand-ins and the tests, runs every test and ends with one line
 # "N passed, N failed" for the whole run. Windows need a display: run it under xvfb-run -a.
+# No sound card: OpenAL's null driver. Mesa's softpipe: llvmpipe segfaults at random here (arm64).
 set -u
 cd "$(dirname "$0")/.."
-export MONO_IOMAP=all
+export MONO_IOMAP=all ALSOFT_DRIVERS=null GALLIUM_DRIVER=softpipe
 out=$(mktemp -d)
 dotnet build tests/Server.Tests/Server.Tests.csproj -nologo -v q || exit 1
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)

@@ -157,8 +157,9 @@ public class BloomComponent : DrawableGameComponent
         spriteBatch.Draw(renderTarget3, new Vector2(1, 1), quarter);
         spriteBatch.End();
 
-        // The scene, then the glow added over it. A tint cannot pass 1, so an intensity above 1
-        // adds the glow again for the rest.
+        // The scene, then the glow added over it: half the wide eighth-size blur and half the
+        // tighter quarter-size copy. A tint cannot pass 1, so an intensity above 1 adds the glow
+        // again for the rest.
         GraphicsDevice.SetRenderTarget(null);
         Rectangle screen = new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height);
 
@@ -170,7 +171,7 @@ public class BloomComponent : DrawableGameComponent
         for (float intensity = bloomIntensity; intensity > 0; intensity -= 1)
         {
             float i = MathHelper.Min(intensity, 1);
-            spriteBatch.Draw(renderTarget4, screen, new Color(i, i, i));
+            spriteBatch.Draw(renderTarget4, screen, new Color(i, i, i) * 0.5f);
             spriteBatch.Draw(renderTarget2, screen, new Color(i, i, i) * 0.5f);
         }
         spriteBatch.End();

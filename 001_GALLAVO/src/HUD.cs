@@ -138,6 +138,7 @@ public static class HUD
         if (OpenMenu(HUDMenu.STAR_MAP))
         {
             MissionManager.ProcessObjective(MissionObjective.SHOW_STAR_MAP, ZoneManager.currentZone.zoneID, null);
+            if (StateManager.gameState == State.inSpaceMP) NetworkManager.SendPlayersInEachZoneRequest();
         }
     }
 
@@ -220,6 +221,7 @@ public static class HUD
         }
 
         hudMenu = HUDMenu.LOGOFF;
+        if (StateManager.gameState == State.inSpaceMP) NetworkManager.SendLeaderBoardRequest();
         SoundManager.UIMenuPresent();
     }
 
@@ -236,8 +238,6 @@ public static class HUD
     public static void ToggleDisplay()
     {
         showHUD = !showHUD;
-        // Hidden controls are not hover-tested, so a tooltip they set is dropped here.
-        ToolTip.SetToolTipObject(null);
     }
     #endregion
 
@@ -249,6 +249,10 @@ public static class HUD
         MissionManager.Update();
         LogOffTimer.Update();
         ChatLog.Update();
+
+        // A hovered control sets the tooltip every frame. One hidden since then (a closed menu,
+        // the HUD toggled off) is not hover-tested any more, so its tooltip is dropped first.
+        ToolTip.SetToolTipObject(null);
 
         // While dead the HUD is not drawn, so none of its controls may take the mouse.
         if (StateManager.gameState == State.isDeadSP ||

@@ -1377,7 +1377,9 @@ public static class NetworkManager
         {
         NetMessageType messageType;
 
-        while ((netClient.ReadMessage(netBuffer, out messageType)))
+        // Reading stops once a reply has ended this phase, so a refusal's own disconnect status
+        // does not replace the refusal text on the status line.
+        while (networkState == NetworkState.waitingForGameServerAuthentication && netClient.ReadMessage(netBuffer, out messageType))
             {
             NetBuffer discoveryResponse;
 

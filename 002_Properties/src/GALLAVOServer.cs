@@ -377,7 +377,7 @@ public static class GALLAVOServer
         {
             try
             {
-                KickPlayer(split[1]);
+                KickPlayer(command.Substring(split[0].Length + 1));
             }
             catch
             {
@@ -388,7 +388,7 @@ public static class GALLAVOServer
         {
             try
             {
-                ReserveList.AddPlayerToReserveList(split[1]);
+                ReserveList.AddPlayerToReserveList(command.Substring(split[0].Length + 1));
             }
             catch
             {
@@ -399,7 +399,7 @@ public static class GALLAVOServer
         {
             try
             {
-                ReserveList.RemovePlayerFromReserveList(split[1]);
+                ReserveList.RemovePlayerFromReserveList(command.Substring(split[0].Length + 1));
             }
             catch
             {
@@ -457,7 +457,7 @@ public static class GALLAVOServer
         {
             try
             {
-                BanList.UnBanName(split[1]);
+                BanList.UnBanName(command.Substring(split[0].Length + 1));
             }
             catch
             {
@@ -794,8 +794,8 @@ public static class GALLAVOServer
 
             //Check if all slots are reserve slots
             int numOnline = GetNumberOfPlayersOnline();
-            bool isOnReserve = ReserveList.PlayerIsOnReserveList(steamID.ToString());
-            bool isOnBan = BanList.PlayerIsOnBanList(steamID.ToString());
+            bool isOnReserve = ReserveList.PlayerIsOnReserveList(name);
+            bool isOnBan = BanList.PlayerIsOnBanList(name);
             Globals.refToMain.WriteToConnectionLog("Login Request Message: " + name + "  " + steamID.ToString() + "  ver:" + version + "  PlayersOnline:" + numOnline.ToString() + "  OnReserveList:" + isOnReserve.ToString() + "  OnBanList:" + isOnBan.ToString());
 
             if (numOnline >= Globals.maxPlayers)
@@ -817,7 +817,7 @@ public static class GALLAVOServer
                 netServer.SendMessage(buff, sender, NetChannel.ReliableUnordered);
                 Globals.refToMain.WriteToConnectionLog(name + steamID.ToString() + " was denied login due to only reserve slots left.");
             }
-            else if (BanList.PlayerIsOnBanList(steamID.ToString()))
+            else if (isOnBan)
             {
                 NetBuffer buff = netServer.CreateBuffer();
                 buff.WriteRangedInteger(0, 128, 52);
@@ -2398,6 +2398,7 @@ public static class GALLAVOServer
                     buff.Write(bounty);
                     buff.WriteRangedInteger(zoneMin, zoneMax, px);
                     buff.WriteRangedInteger(zoneMin, zoneMax, pz);
+                    buff.Write(false);// the client reads whether the killer was infected; this server tracks no infection
                     netServer.SendMessage(buff, playerList[i].netConnection, NetChannel.ReliableUnordered);
                 }
                 catch

@@ -1728,7 +1728,7 @@ public class MainForm : Form
         commandResultLabel.AutoSize = true;
         commandResultLabel.CausesValidation = false;
         commandResultLabel.Location = new Point(524, 15);
-        commandResultLabel.MaximumSize = new Size(220, 13);
+        commandResultLabel.MaximumSize = new Size(220, 0); // no height cap: a font taller than 13 pixels is clipped away
         commandResultLabel.MinimumSize = new Size(220, 13);
         commandResultLabel.Name = "commandResultLabel";
         commandResultLabel.Size = new Size(220, 13);

@@ -3,8 +3,8 @@ using Lidgren.Network;
 
 
 /// <summary>
-/// A reusable player slot. Activate resets every stat through LoadDefaultStats before it writes the
-/// new player's identity.
+/// A reusable player slot. Activate resets every stat through LoadDefaultStats and loads the saved
+/// account over them before it writes the new player's identity.
 /// </summary>
 public class Player
 {
@@ -154,6 +154,7 @@ public class Player
     {
         // Runs first because it sets zoneID to -1, and the assignment below then overwrites that.
         LoadDefaultStats();
+        DataBaseManager.LoadPlayerFromDataBase(this, steamID.ToString());
 
         this.name = name;
         this.steamID = steamID;

@@ -7,6 +7,7 @@ setting, e.g. http_proxy=http://127.0.0.1:8990 (the port is the first argument, 
   ?action=advertise&name=N&ip=I&players=P&slots=S&version=V  keeps (or renews) server I
   ?action=unadvertise&ip=I                                   drops server I
   ?action=getlist                                            one line a server: name,ip,players,slots,version
+ip=auto stands for the address the request came from.
 """
 import sys
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
@@ -19,6 +20,8 @@ class Handler(BaseHTTPRequestHandler):
     def do_GET(self):
         query = {k: v[0] for k, v in parse_qs(urlsplit(self.path).query).items()}
         action = query.get("action", "")
+        if query.get("ip") == "auto":
+            query["ip"] = self.client_address[0]
         if action == "advertise" and "ip" in query:
             servers[query["ip"]] = [query.get(f, "") for f in ("name", "ip", "players", "slots", "version")]
             reply = "ok"

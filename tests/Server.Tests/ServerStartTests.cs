@@ -1,18 +1,26 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Windows.Forms;
 using Lidgren.Network;
 using Xunit;
 
 /// <summary>
-/// Starts the server once, the way the program does: constructing MainForm initializes every
-/// manager and starts GALLAVOServer. The data files are copied beside the test assembly; IOPath
-/// points there, since the runner may load the assemblies from a shadow copy.
+/// Starts the server once, the way the program does: MainForm runs on a thread of its own under
+/// Application.Run, and constructing it initializes every manager and starts GALLAVOServer. The
+/// data files are copied beside the test assembly; IOPath points there, since the runner may load
+/// the assemblies from a shadow copy. The master-server stand-in runs beside it, reached through
+/// the proxy setting as in a real run.
 /// </summary>
 public class ServerFixture : IDisposable
 {
     public MainForm mainForm;
+    public int masterServerPort;
+    private Process masterServer;
+    private Thread uiThread;
 
     public ServerFixture()
     {
@@ -21,14 +29,51 @@ public class ServerFixture : IDisposable
         {
             Globals.gameServerPort = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
         }
-        mainForm = new MainForm();
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        masterServerPort = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        masterServer = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Globals.IOPath, "master_server.py") + "\" " + masterServerPort) { UseShellExecute = false, RedirectStandardError = true });
+        masterServer.ErrorDataReceived += (s, e) => { };
+        masterServer.BeginErrorReadLine();
+        TestClient.WaitFor(() =>
+        {
+            try { using (new TcpClient("127.0.0.1", masterServerPort)) { return true; } }
+            catch (SocketException) { return false; }
+        });
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + masterServerPort);
+
+        ManualResetEvent started = new ManualResetEvent(false);
+        uiThread = new Thread(() =>
+        {
+            mainForm = new MainForm();
+            mainForm.Shown += (s, e) => started.Set();
+            Application.Run(mainForm);
+        });
+        uiThread.SetApartmentState(ApartmentState.STA);
+        uiThread.Start();
+        Assert.True(started.WaitOne(20000), "window not shown");
+    }
+
+    /// <summary>
+    /// Runs f on the window's thread, as its controls' handlers run.
+    /// </summary>
+    public T OnForm<T>(Func<T> f)
+    {
+        return (T)mainForm.Invoke(f);
+    }
+
+    public void OnForm(Action a)
+    {
+        mainForm.Invoke(a);
     }
 
     public void Dispose()
     {
-        GALLAVOServer.ParseConsoleCommand("kill");
+        OnForm(() => mainForm.Close());
+        uiThread.Join(10000);
         GALLAVOServer.serverThread.Join(10000);
-        mainForm.Dispose();
+        masterServer.Kill();
     }
 }
 
@@ -40,17 +85,9 @@ public class ServerCollection : ICollectionFixture<ServerFixture>
 [Collection("Server")]
 public class ServerStartTests
 {
-    /// <summary>
-    /// Calls step until it returns true, for at most five seconds.
-    /// </summary>
     private static void WaitFor(Func<bool> step)
     {
-        DateTime end = DateTime.UtcNow.AddSeconds(5);
-        while (!step())
-        {
-            Assert.True(DateTime.UtcNow < end, "timed out");
-            Thread.Sleep(5);
-        }
+        TestClient.WaitFor(step);
     }
 
     [Fact]

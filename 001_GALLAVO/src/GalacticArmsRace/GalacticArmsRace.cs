@@ -1105,10 +1105,11 @@ namespace GalacticArmsRace
 
         /// <summary>
         /// Any previous bloom component is removed before the new one is added, so only one bloom
-        /// component runs.
+        /// component runs. The new one keeps the old one's Visible flag, the bloom setting.
         /// </summary>
         private void InitBloomEffect()
         {
+            bool visible = Globals.bloomEffect == null || Globals.bloomEffect.Visible;
             if (Globals.bloomEffect != null)
             {
                 //Remove the old one if it's already added.
@@ -1116,6 +1117,7 @@ namespace GalacticArmsRace
             }
 
             Globals.bloomEffect = new BloomComponent(this);
+            Globals.bloomEffect.Visible = visible;
             Components.Add(Globals.bloomEffect);
         }
         #endregion
