@@ -36,8 +36,8 @@ public class Zone
     public SpaceBlob spaceBlob;
     public AlienSuperElite superElite;
 
-    public AlienShip[] alienList;
-    public PirateShip[] pirateList;
+    public EnemyShip[] alienList;
+    public EnemyShip[] pirateList;
     public AlienStation[] alienStationList;
     public PirateStation[] pirateStationList;
     public Geonoid[] geonoidList;
@@ -74,15 +74,15 @@ public class Zone
         }
 
         //empty slots
-        alienList = new AlienShip[ZoneManager.maxAliens];
+        alienList = new EnemyShip[ZoneManager.maxAliens];
         for (int i = 0; i < alienList.Length; i++)
         {
-            alienList[i] = new AlienShip();
+            alienList[i] = new EnemyShip();
         }
-        pirateList = new PirateShip[ZoneManager.maxPirates];
+        pirateList = new EnemyShip[ZoneManager.maxPirates];
         for (int i = 0; i < pirateList.Length; i++)
         {
-            pirateList[i] = new PirateShip();
+            pirateList[i] = new EnemyShip();
         }
         alienStationList = new AlienStation[ZoneManager.maxAlienStations];
         for (int i = 0; i < alienStationList.Length; i++)
@@ -186,7 +186,7 @@ public class Zone
     private void SpawnAlien(int i)
     {
         AlienStation station = alienStationList[i / shipsPerStation];
-        AlienShip a = alienList[i];
+        EnemyShip a = alienList[i];
         a.active = true;
         a.level = RNG.GetRandomInt(minLevel, maxLevel);
         a.archetype = RNG.GetRandomInt(0, maxAlienArchetype);
@@ -205,7 +205,7 @@ public class Zone
     private void SpawnPirate(int i)
     {
         PirateStation station = pirateStationList[i / shipsPerStation];
-        PirateShip p = pirateList[i];
+        EnemyShip p = pirateList[i];
         p.active = true;
         p.level = RNG.GetRandomInt(minLevel, maxLevel);
         p.archetype = RNG.GetRandomInt(0, maxPirateArchetype);

@@ -149,7 +149,7 @@ public class ServerStartTests
         Assert.Equal(50, zone.currentGeonoidCount);
 
         // Values travel as ranged integers, so they must lie in the ranges the client reads.
-        foreach (AlienShip a in zone.alienList)
+        foreach (EnemyShip a in zone.alienList)
         {
             Assert.InRange(a.archetype, 0, Zone.maxAlienArchetype);
             Assert.InRange(a.orbitalDistance, Zone.minOrbitalDistance, Zone.maxOrbitalDistance);

@@ -1,9 +1,9 @@
 /// <summary>
-/// One alien ship slot of a zone, with the values its spawn message carries.
+/// One alien or pirate ship slot of a zone, with the values its spawn message carries.
 /// </summary>
-public class AlienShip
+public class EnemyShip
 {
-    public bool active;  //true if an actual alien ship is in this slot.  False if not.
+    public bool active;  //true if an actual ship is in this slot.  False if not.
     public int level;
     public int archetype;
     public bool elite;
@@ -19,7 +19,7 @@ public class AlienShip
     /// <summary>
     /// Starts as an empty, inactive slot at level 1.
     /// </summary>
-    public AlienShip()
+    public EnemyShip()
     {
         active = false;
         level = 1;
