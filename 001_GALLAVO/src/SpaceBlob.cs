@@ -50,7 +50,6 @@ public class SpaceBlob : GameObject
     static private VertexBuffer vBuffer;
     static BasicEffect basicEffect;
 
-    static Rectangle rect = new Rectangle();
     #endregion
 
     #region Constructor and Initializers
@@ -339,17 +338,6 @@ public class SpaceBlob : GameObject
             pass.Apply();
         }
         Globals.graphicsDevMgr.GraphicsDevice.DrawPrimitives(PrimitiveType.TriangleList, 0, 2);
-    }
-
-    public override void DrawHealthBar(int topLeftX, int topLeftY)
-    {
-        rect.X = topLeftX;
-        rect.Y = topLeftY + 16;
-        rect.Height = 6;
-        float per = (float)health / (float)maxHealth;
-        rect.Width = (int)(96 * per);
-
-        Globals.spriteBatch.Draw(TextureMgr.barTexture, rect, Color.Red);
     }
     #endregion
 
