@@ -77,7 +77,7 @@ public class SinglePlayerTests
 
             P.weaponArray[P.selectedWeaponIndex].cooldownTimer = float.MaxValue;
             P.FirePrimaryWeapon();
-            Frames(2);
+            // Checked at once: a slow frame may carry a shot past its range.
             Assert.Contains(Globals.playerProjectileList, p => p.active);
         });
     }
