@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Threading;
+using GALLAVO;
 using GAME;
 using GallavoClient1._2;
 using Microsoft.Xna.Framework;
@@ -208,6 +209,39 @@ public class SinglePlayerTests
             JumpGateContextMenu.ActivateJumpGate();
             Assert.Equal(1, ZoneManager.currentZone.zoneID);
             P.rank.currentRank = Rank.Recruit;
+        });
+    }
+
+    [Fact]
+    public void WarheadLauncherNeedsLevelCreditsCooldownAndNeuralium()
+    {
+        game.Do(() =>
+        {
+            StartCampaign();
+            WarheadLauncher launcher = P.warheadLauncher;
+            launcher.purchased = false;
+            P.credits = WarheadLauncher.price;
+            P.level = WarheadLauncher.minLevel - 1;
+            launcher.Purchase();
+            Assert.False(launcher.purchased);
+
+            P.level = WarheadLauncher.minLevel;
+            launcher.Purchase();
+            Assert.True(launcher.purchased);
+            Assert.Equal(0, P.credits);
+
+            // A new launcher cools down first; then each launch spends one neuralium.
+            P.neuralium = 1;
+            launcher.Fire();
+            Assert.Equal(1, P.neuralium);
+            launcher.EndCooldown();
+            launcher.Fire();
+            Assert.Equal(0, P.neuralium);
+            Assert.False(launcher.readyToFire);
+            Assert.Contains(Globals.playerWarheadList, w => w.active);
+
+            launcher.purchased = false;
+            P.level = 1;
         });
     }
 
