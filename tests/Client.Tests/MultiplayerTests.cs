@@ -256,15 +256,30 @@ public class MultiplayerTests
     }
 
     /// <summary>
-    /// A PvP death as the server's SendPlayerDiedMessage writes it scores the kill for the killer.
+    /// A PvP death costs the victim 1 percent of its credits, told to the server as its
+    /// ParsePlayerDiedMessage reads it; the server's died message (SendPlayerDiedMessage) scores
+    /// the kill for the killer, who asks for the weapon drop and spawns the server's reply.
     /// </summary>
     [Fact]
-    public void PvpDeathMessageScoresTheKiller()
+    public void PvpDeathCostsCreditsAndTheKillerGetsTheDrop()
     {
         using (TestServer server = new TestServer())
         {
             Join(server, 0);
+            game.Do(() =>
+            {
+                Globals.otherPlayerList[5].name = "Other";
+                Globals.player.credits = 1234;
+                Globals.player.Die(Globals.otherPlayerList[5]);
+            });
+            NetBuffer died = WaitFor(server, (int)GALLAVOMessageType.playerDied);
+            Assert.Equal(1222, Globals.player.credits);
+            Assert.Equal(Globals.player.name, died.ReadString());
+            Assert.Equal("Other", died.ReadString());
+            Assert.Equal(12, died.ReadInt32());
+
             int kills = Globals.player.playerKills;
+            game.Do(() => Globals.player.level = 1);
             NetBuffer b = server.net.CreateBuffer();
             b.WriteRangedInteger(0, 128, 16);
             b.Write("Other");
@@ -274,11 +289,94 @@ public class MultiplayerTests
             b.WriteRangedInteger(-1000000, 1000000, 200);
             b.Write(false);
             server.Send(b);
-            Frames(10);
-
+            NetBuffer request = WaitFor(server, (int)GALLAVOMessageType.weaponDropRequest);
             Assert.Equal(kills + 1, Globals.player.playerKills);
+            Assert.Equal(0, request.ReadRangedInteger(0, 128));
+            Assert.Equal(100, request.ReadRangedInteger(-1000000, 1000000));
+            Assert.Equal(200, request.ReadRangedInteger(-1000000, 1000000));
+
+            CPPN weapon = Globals.player.weaponArray[0].cppn;
+            NetBuffer drop = server.net.CreateBuffer();
+            drop.WriteRangedInteger(0, 128, 48);
+            drop.WriteRangedInteger(-1000000, 1000000, 100);
+            drop.WriteRangedInteger(-1000000, 1000000, 200);
+            drop.Write(4321);
+            drop.Write(weapon.id);
+            drop.Write(1);
+            drop.WriteRangedInteger(0, 64, weapon.nodes.Count);
+            drop.WriteRangedInteger(0, 64, weapon.connections.Count);
+            foreach (Node n in weapon.nodes)
+            {
+                drop.WriteRangedInteger(0, 16, n.activationFunction);
+                drop.Write(n.historicalMarking);
+            }
+            foreach (Connection c in weapon.connections)
+            {
+                drop.WriteRangedInteger(0, 64, c.from);
+                drop.WriteRangedInteger(0, 64, c.to);
+                drop.Write(c.weight);
+                drop.Write(c.historicalMarking);
+            }
+            server.Send(drop);
+            Frames(10);
+            Assert.Contains(Globals.weaponPickupList, w => w.active && w.cppn.id == 4321);
             game.Do(() => StateManager.BeginStateAtMainMenu());
         }
+    }
+
+    /// <summary>
+    /// Kills and blob hits go out as the server's ParseAlienDestroyed and hit parsers read them, and
+    /// the blob lives and dies by the status that the server's SendSpaceBlobStatusMessage writes.
+    /// </summary>
+    [Fact]
+    public void KillsAndBlobHitsTravelInTheServersFieldOrder()
+    {
+        using (TestServer server = new TestServer())
+        {
+            Join(server, 2);
+            game.Do(() =>
+            {
+                Globals.alienShipList[0].id = 7;
+                Globals.alienShipList[0].Die();
+            });
+            NetBuffer kill = WaitFor(server, (int)GALLAVOMessageType.killAlien);
+            Assert.Equal(0, kill.ReadRangedInteger(0, 128));
+            Assert.Equal(7, kill.ReadRangedInteger(0, 128));
+
+            SpaceBlob blob = Globals.spaceBlobList[0];
+            server.Send(BlobStatus(server, 500, -1));
+            Frames(10);
+            Assert.True(blob.active);
+            Assert.Equal(500, blob.health);
+
+            game.Do(() => blob.TakeDamage(7, Globals.player));
+            NetBuffer hit = WaitFor(server, (int)GALLAVOMessageType.hitBlob);
+            Assert.Equal(2, hit.ReadRangedInteger(-1, 128));
+            Assert.Equal(0, hit.ReadRangedInteger(0, 128));
+            Assert.Equal(7, hit.ReadRangedInteger(0, 128000));
+
+            int blobKills = Globals.player.blobKills;
+            server.Send(BlobStatus(server, 0, 2));
+            Frames(10);
+            Assert.False(blob.active);
+            Assert.Equal(blobKills + 1, Globals.player.blobKills);
+            game.Do(() => StateManager.BeginStateAtMainMenu());
+        }
+    }
+
+    static NetBuffer BlobStatus(TestServer server, int health, int lastHit)
+    {
+        NetBuffer b = server.net.CreateBuffer();
+        b.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.updateBlob);
+        b.WriteRangedInteger(0, 1024, 3);
+        b.WriteRangedInteger(0, 2, 1);
+        b.Write(health);
+        b.WriteRangedInteger(-1000000, 1000000, 100);
+        b.WriteRangedInteger(-1000000, 1000000, 200);
+        b.Write(0f);
+        b.Write(0f);
+        b.WriteRangedInteger(-1, 128, lastHit);
+        return b;
     }
 
     /// <summary>
