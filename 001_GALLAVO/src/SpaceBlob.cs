@@ -316,28 +316,22 @@ public class SpaceBlob : GameObject
         DrawQuads(outerScale, outerYaw, position + landingOffset);
     }
 
+    /// <summary>
+    /// Flat, then turned about X, then about Z: three crossing planes that show from any angle.
+    /// </summary>
+    static readonly Matrix[] quadTilts = { Matrix.Identity, Matrix.CreateRotationX(1.57f), Matrix.CreateRotationZ(1.57f) };
+
     private void DrawQuads(float scale, float yaw, Vector3 drawPosition)
     {
-        basicEffect.World = Matrix.CreateScale(scale) * Matrix.CreateRotationY(yaw) * Matrix.CreateTranslation(drawPosition);
-        foreach (EffectPass pass in basicEffect.CurrentTechnique.Passes)
+        foreach (Matrix tilt in quadTilts)
         {
-            pass.Apply();
+            basicEffect.World = Matrix.CreateScale(scale) * Matrix.CreateRotationY(yaw) * tilt * Matrix.CreateTranslation(drawPosition);
+            foreach (EffectPass pass in basicEffect.CurrentTechnique.Passes)
+            {
+                pass.Apply();
+            }
+            Globals.graphicsDevMgr.GraphicsDevice.DrawPrimitives(PrimitiveType.TriangleList, 0, 2);
         }
-        Globals.graphicsDevMgr.GraphicsDevice.DrawPrimitives(PrimitiveType.TriangleList, 0, 2);
-
-        basicEffect.World = Matrix.CreateScale(scale) * Matrix.CreateRotationY(yaw) * Matrix.CreateRotationX(1.57f) * Matrix.CreateTranslation(drawPosition);
-        foreach (EffectPass pass in basicEffect.CurrentTechnique.Passes)
-        {
-            pass.Apply();
-        }
-        Globals.graphicsDevMgr.GraphicsDevice.DrawPrimitives(PrimitiveType.TriangleList, 0, 2);
-
-        basicEffect.World = Matrix.CreateScale(scale) * Matrix.CreateRotationY(yaw) * Matrix.CreateRotationZ(1.57f) * Matrix.CreateTranslation(drawPosition);
-        foreach (EffectPass pass in basicEffect.CurrentTechnique.Passes)
-        {
-            pass.Apply();
-        }
-        Globals.graphicsDevMgr.GraphicsDevice.DrawPrimitives(PrimitiveType.TriangleList, 0, 2);
     }
     #endregion
 

@@ -187,16 +187,7 @@ public class Zone
     {
         AlienStation station = alienStationList[i / shipsPerStation];
         EnemyShip a = alienList[i];
-        a.active = true;
-        a.level = RNG.GetRandomInt(minLevel, maxLevel);
-        a.archetype = RNG.GetRandomInt(0, maxAlienArchetype);
-        a.elite = RNG.GetRandomFloat(0.0f, 100.0f) < chanceForElite;
-        a.combatType = ChooseCombatType(a.level);
-        a.orbitalDirection = RNG.GetRandomInt(0, 1) * 2 - 1;
-        a.orbitalDistance = RNG.GetRandomInt(minOrbitalDistance, maxOrbitalDistance);
-        a.cppnID = RNG.GetRandomInt(0, 24); //one of the client's 25 alien weapons
-        a.px = station.px + RNG.GetRandomInt(-shipSpawnRadius, shipSpawnRadius);
-        a.pz = station.pz + RNG.GetRandomInt(-shipSpawnRadius, shipSpawnRadius);
+        RollShip(a, maxAlienArchetype, station.px, station.pz);
         currentAlienCount++;
 
         GALLAVOServer.SendSpawnAlienMessage(id, i, a.level, a.archetype, a.elite, a.combatType, a.orbitalDirection, a.orbitalDistance, a.cppnID, a.px, a.pz);
@@ -206,19 +197,25 @@ public class Zone
     {
         PirateStation station = pirateStationList[i / shipsPerStation];
         EnemyShip p = pirateList[i];
-        p.active = true;
-        p.level = RNG.GetRandomInt(minLevel, maxLevel);
-        p.archetype = RNG.GetRandomInt(0, maxPirateArchetype);
-        p.elite = RNG.GetRandomFloat(0.0f, 100.0f) < chanceForElite;
-        p.combatType = ChooseCombatType(p.level);
-        p.orbitalDirection = RNG.GetRandomInt(0, 1) * 2 - 1;
-        p.orbitalDistance = RNG.GetRandomInt(minOrbitalDistance, maxOrbitalDistance);
-        p.cppnID = RNG.GetRandomInt(0, 24); //one of the client's 25 pirate weapons
-        p.px = station.px + RNG.GetRandomInt(-shipSpawnRadius, shipSpawnRadius);
-        p.pz = station.pz + RNG.GetRandomInt(-shipSpawnRadius, shipSpawnRadius);
+        RollShip(p, maxPirateArchetype, station.px, station.pz);
         currentPirateCount++;
 
         GALLAVOServer.SendSpawnPirateMessage(id, i, p.level, p.archetype, p.elite, p.combatType, p.orbitalDirection, p.orbitalDistance, p.cppnID, p.px, p.pz);
+    }
+
+    //a new ship of the zone's levels beside its station (stationX, stationZ)
+    private void RollShip(EnemyShip s, int maxArchetype, int stationX, int stationZ)
+    {
+        s.active = true;
+        s.level = RNG.GetRandomInt(minLevel, maxLevel);
+        s.archetype = RNG.GetRandomInt(0, maxArchetype);
+        s.elite = RNG.GetRandomFloat(0.0f, 100.0f) < chanceForElite;
+        s.combatType = ChooseCombatType(s.level);
+        s.orbitalDirection = RNG.GetRandomInt(0, 1) * 2 - 1;
+        s.orbitalDistance = RNG.GetRandomInt(minOrbitalDistance, maxOrbitalDistance);
+        s.cppnID = RNG.GetRandomInt(0, 24); //one of the client's 25 weapons for the kind
+        s.px = stationX + RNG.GetRandomInt(-shipSpawnRadius, shipSpawnRadius);
+        s.pz = stationZ + RNG.GetRandomInt(-shipSpawnRadius, shipSpawnRadius);
     }
 
     private void SpawnGeonoid(int i)
