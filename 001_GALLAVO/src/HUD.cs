@@ -262,7 +262,8 @@ public static class HUD
             return;
         }
 
-        if (showHUD)
+        // A full screen menu lies over the HUD's controls, so a click on it is the menu's alone.
+        if (showHUD && (hudMenu == HUDMenu.NONE || hudMenu == HUDMenu.SYSTEM_RADAR || hudMenu == HUDMenu.SCAN_SCREEN))
         {
             uiContainer.Update();
 

@@ -769,13 +769,13 @@ public class Player : GameObject
         str += "shieldRecharge " + modShieldRecharge.ToString() + "\n";
         str += "teleportRange " + modTeleportRange.ToString() + "\n";
         str += "teleportCooldown " + modTeleportCooldown.ToString() + "\n";
-        str += "shieldCapacitor "+ Globals.player.shieldCapacitor.level.ToString() + "\n";
-        str += "shieldRecharger " + Globals.player.shieldRecharger.level.ToString() + "\n";
-        str += "armorPlating " + Globals.player.armorPlating.level.ToString() + "\n";
-        str += "armorRepairSystem " + Globals.player.armorRepairSystem.level.ToString() + "\n";
-        str += "hullPlating " + Globals.player.hullPlating.level.ToString() + "\n";
-        str += "hullRepairSystem " + Globals.player.hullRepairSystem.level.ToString() + "\n";
-        str += "weaponReactor " + Globals.player.weaponReactor.level.ToString() + "\n";
+        str += "shieldCapacitor "+ shieldCapacitor.level.ToString() + "\n";
+        str += "shieldRecharger " + shieldRecharger.level.ToString() + "\n";
+        str += "armorPlating " + armorPlating.level.ToString() + "\n";
+        str += "armorRepairSystem " + armorRepairSystem.level.ToString() + "\n";
+        str += "hullPlating " + hullPlating.level.ToString() + "\n";
+        str += "hullRepairSystem " + hullRepairSystem.level.ToString() + "\n";
+        str += "weaponReactor " + weaponReactor.level.ToString() + "\n";
         // This line must stay before "missionObjective", because the loader uses the mission id
         // already parsed to index missionList.
         str += "currentMission " + MissionManager.currentMissionId.ToString() + "\n";
@@ -783,10 +783,10 @@ public class Player : GameObject
         str += "weaponOffset1 " + weaponArray[0].angleOffset.ToString(CultureInfo.InvariantCulture) + "\n";
         str += "weaponOffset2 " + weaponArray[1].angleOffset.ToString(CultureInfo.InvariantCulture) + "\n";
         str += "weaponOffset3 " + weaponArray[2].angleOffset.ToString(CultureInfo.InvariantCulture) + "\n";
-        str += "currentShield " + Globals.player.ship.currentShield.ToString() + "\n";
-        str += "currentArmor " + Globals.player.ship.currentArmor.ToString() + "\n";
-        str += "currentHull " + Globals.player.ship.currentHull.ToString() + "\n";
-        str += "highScore " + Globals.player.highScore.ToString() + "\n";
+        str += "currentShield " + ship.currentShield.ToString() + "\n";
+        str += "currentArmor " + ship.currentArmor.ToString() + "\n";
+        str += "currentHull " + ship.currentHull.ToString() + "\n";
+        str += "highScore " + highScore.ToString() + "\n";
         // Terminator token. It makes the token count odd, so the loader's pair loop never reads
         // it.
         str += "EOF\0";

@@ -81,6 +81,7 @@ public static class WeaponLabScreen
 
         //Evo weapon
         target.Evolve();
+        Globals.player.neuralium--;
 
         //Remember a restore is possible
         canRestoreList[weaponIndex] = true;

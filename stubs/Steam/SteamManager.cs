@@ -1,7 +1,8 @@
 // Stand-in for the game's Steam wrapper: the Steam client library it calls can't be had here.
 // It acts as a running Steam client with its user signed in. The user comes from a setting,
 // remote storage is a local folder, achievements are kept in a file in that folder, and the
-// overlay is reported as not enabled. There is no licence or purchase check.
+// overlay is reported as enabled: its web page opens in the desktop's web browser. There is no
+// licence or purchase check.
 //
 // Settings (environment variables):
 //   STEAM_USER_NAME  the signed-in user's name (default "Player")
@@ -9,6 +10,7 @@
 //   STEAM_CLOUD_DIR  the remote storage folder (default "SteamCloud" beside the program)
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
 
@@ -99,11 +101,16 @@ public static class SteamManager
 
     public static bool IsOverlayEnabled()
     {
-        return false;
+        return true;
     }
 
+    /// <summary>
+    /// Hands the page to the desktop's web browser (xdg-open on Linux); a failure throws to the
+    /// caller.
+    /// </summary>
     public static void ActivateOverlayWebPage(string url)
     {
+        Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
     }
 
     /// <summary>

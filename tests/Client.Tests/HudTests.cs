@@ -208,8 +208,12 @@ public class HudTests
         BuyShipScreen.UpdateStationInventory();
         int oldShip = P.shipIndex;
         P.credits = 100000;
-        Click(S(1116), S(968));
+        // Clicked where the button lies over the second weapon's offset button, which is not
+        // changed.
+        float offset = P.weaponArray[1].angleOffset;
+        Click(Globals.graphicsDevMgr.PreferredBackBufferWidth - (int)(242 * UIManager.uiScale) + 2, B(78));
         Assert.Equal(station.shipForSale2, P.shipIndex);
+        Assert.Equal(offset, P.weaponArray[1].angleOffset);
         Assert.Equal(100000 - Globals.playerShipArchetypesList[station.shipForSale2].price + Globals.playerShipArchetypesList[oldShip].price / 2, P.credits);
         P.ChangeShip(oldShip);
 
@@ -221,13 +225,16 @@ public class HudTests
         Assert.Equal(0, P.modArmor);
         Assert.Equal(P.level, P.modPoints);
 
-        // Weapon lab: Mutate evolves the selected weapon, Restore undoes it.
+        // Weapon lab: Mutate evolves the selected weapon for 1 neuralium, Restore undoes it.
         HUD.hudMenu = HUDMenu.WEAPON_LAB;
-        P.neuralium = 5;
+        P.neuralium = 1;
         int generation = P.weaponArray[slot].cppn.generation;
         Click(S(16), S(268));
         Assert.Equal(generation + 1, P.weaponArray[slot].cppn.generation);
+        Assert.Equal(0, P.neuralium);
         Click(S(16), S(398));
+        Assert.Equal(generation, P.weaponArray[slot].cppn.generation);
+        Click(S(16), S(268));
         Assert.Equal(generation, P.weaponArray[slot].cppn.generation);
         HUD.CloseCurrentMenu();
     }

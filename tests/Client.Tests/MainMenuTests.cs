@@ -173,6 +173,9 @@ public class MainMenuTests
         {
             SteamManager.SaveFileOnRemoteStorage("SPSave.txt", "level 7\n");
             SteamManager.SaveFileOnRemoteStorage("MPSave.txt", "level 4\n");
+            // The character in play has its own values, which the reset must not write.
+            Globals.player.highScore = 4321;
+            Globals.player.shieldCapacitor.Install(9);
             StateManager.BeginStateAtDataMenu();
             Assert.Equal("7", ((StringBox)Get(typeof(DataMgmtScreen), "sBoxSpLevel")).text);
             Assert.Equal("4", ((StringBox)Get(typeof(DataMgmtScreen), "sBoxMpLevel")).text);
@@ -180,25 +183,51 @@ public class MainMenuTests
             Click(1124, 390, DataMgmtScreen.Update);
             Assert.Equal("1", ((StringBox)Get(typeof(DataMgmtScreen), "sBoxSpLevel")).text);
             Assert.Contains("\nlevel 1\n", SteamManager.GetFileOnRemoteStorage("SPSave.txt"));
+            Assert.Contains("\nshieldCapacitor 5\n", SteamManager.GetFileOnRemoteStorage("SPSave.txt"));
+            Assert.Contains("\nhighScore 0\n", SteamManager.GetFileOnRemoteStorage("SPSave.txt"));
             Assert.Equal("level 4\n", SteamManager.GetFileOnRemoteStorage("MPSave.txt"));
+            Globals.player.highScore = 0;
+            Globals.player.shieldCapacitor.Install(5);
             StateManager.BeginStateAtMainMenu();
         });
     }
 
     [Fact]
-    public void WebButtonsReportTheOverlayIsNotEnabled()
+    public void WebButtonsOpenTheirPagesInTheDesktopsBrowser()
     {
-        game.Do(() =>
+        // The desktop's opener is a script that writes the page it is given.
+        string dir = Directory.CreateTempSubdirectory().FullName;
+        string opened = Path.Combine(dir, "opened.txt");
+        File.WriteAllText(Path.Combine(dir, "xdg-open"), "#!/bin/sh\necho \"$1\" >> " + opened + "\n");
+        File.SetUnixFileMode(Path.Combine(dir, "xdg-open"), UnixFileMode.UserRead | UnixFileMode.UserExecute);
+        string path = Environment.GetEnvironmentVariable("PATH");
+        Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+        try
         {
-            StateManager.BeginStateAtMainMenu();
-            float bottom = Globals.graphicsDevMgr.PreferredBackBufferHeight / UIManager.uiScale - 51;
-            foreach (float x in new float[] { 450, 690, 930, 1170 })
+            game.Do(() =>
             {
-                MainMenuScreen.SetStatusMsg("");
-                Click(x, bottom, MainMenuScreen.Update);
-                Assert.Equal("Please exit and launch the game through the Steam Library", Status());
-            }
-        });
+                StateManager.BeginStateAtMainMenu();
+                float bottom = Globals.graphicsDevMgr.PreferredBackBufferHeight / UIManager.uiScale - 51;
+                int count = 0;
+                foreach (float x in new float[] { 450, 690, 930, 1170 })
+                {
+                    MainMenuScreen.SetStatusMsg("");
+                    Click(x, bottom, MainMenuScreen.Update);
+                    Assert.Equal("", Status());
+                    count++;
+                    for (int i = 0; i < 100 && (!File.Exists(opened) || File.ReadAllLines(opened).Length < count); i++)
+                    {
+                        Thread.Sleep(50);
+                    }
+                }
+            });
+            Assert.Equal(new[] { "http://social-group.example/groups/game/", "http://steamcommunity.com/app/249610/discussions/",
+                "http://game-site.example/p/dedicated-server.html", "http://game-site.example/" }, File.ReadAllLines(opened));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("PATH", path);
+        }
     }
 
     [Fact]

@@ -268,6 +268,27 @@ public class SinglePlayerTests
     }
 
     [Fact]
+    public void ScrappedIsotopeBecomesAStarterGunThatCantBeScrappedAgain()
+    {
+        game.Do(() =>
+        {
+            StartCampaign();
+            CPPN gun = P.weaponArray[P.selectedWeaponIndex].cppn;
+            int pay = ZoneManager.currentZone.minLevel * 50;
+            // The starter is one of ten picked at random: each pick must load.
+            for (int i = 0; i < 10; i++)
+            {
+                gun.id = 1056;
+                int credits = P.credits;
+                StationContextMenu.PressScrapGunButton();
+                Assert.InRange(gun.id, 0, 9);
+                StationContextMenu.PressScrapGunButton();
+                Assert.Equal(credits + pay, P.credits);
+            }
+        });
+    }
+
+    [Fact]
     public void DefenseModeScoresKillsAndKeepsTheHighScore()
     {
         game.Do(() =>
