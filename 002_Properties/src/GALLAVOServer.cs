@@ -497,6 +497,7 @@ public static class GALLAVOServer
                     Globals.serverName = message;
                     Globals.refToMain.WriteToEventLog("Server name changed to " + Globals.serverName);
                     SaveServerSettings();
+                    SendAdvertiseMessage();
                 }
                 else
                 {

@@ -323,6 +323,7 @@ public class MainForm : Form
 
         UpdatePlayerListBox();
         UpdateBanListTextBox();
+        UpdateIpBanTextBox();
     }
 
 
@@ -740,6 +741,7 @@ public class MainForm : Form
             {
                 valid = true;
                 GALLAVOServer.ParseConsoleCommand(commandTextBox.Text);
+                UpdateReserveListTextBox();
             }
 
             // unreserve
@@ -747,6 +749,7 @@ public class MainForm : Form
             {
                 valid = true;
                 GALLAVOServer.ParseConsoleCommand(commandTextBox.Text);
+                UpdateReserveListTextBox();
             }
 
             // kickplayer
@@ -762,6 +765,7 @@ public class MainForm : Form
                 valid = true;
                 GALLAVOServer.ParseConsoleCommand(commandTextBox.Text);
                 UpdateBanListTextBox();
+                UpdateIpBanTextBox();
             }
 
             // banip <ip>
@@ -1112,9 +1116,9 @@ public class MainForm : Form
 
         // parse max players
         int mp = Globals.maxPlayers;
-        // The entries are the strings "4" to "32", so parsing a selected entry succeeds. TryParse
-        // overwrites mp either way, so its initial value is never used.
-        bool success = Int32.TryParse((cBoxMaxPlayers.SelectedItem.ToString()), out mp);
+        // The entries are the strings "4" to "32", so parsing a selected entry succeeds; with none
+        // selected (a console limit outside 4 to 32) it fails. TryParse overwrites mp either way.
+        bool success = Int32.TryParse((cBoxMaxPlayers.SelectedItem?.ToString()), out mp);
         if (!success)
         {
             // Falls back to 8, the default named on the help tab, without saving or restarting.
@@ -1290,6 +1294,7 @@ public class MainForm : Form
         cBoxMaxPlayers.TabIndex = 7;
 
         // labelServerName
+        labelServerName.AutoSize = true; // no fixed 13-pixel height: a taller font is clipped away
         labelServerName.Location = new Point(10, 25);
         labelServerName.Name = "labelServerName";
         labelServerName.Size = new Size(100, 13);
@@ -1303,6 +1308,7 @@ public class MainForm : Form
         tBoxServerName.TabIndex = 3;
 
         // labelMotd
+        labelMotd.AutoSize = true;
         labelMotd.Location = new Point(10, 60);
         labelMotd.Name = "labelMotd";
         labelMotd.Size = new Size(100, 13);

@@ -64,6 +64,11 @@ public class ServerJobsTests
         Assert.NotEqual(-1, fixture.OnForm(() => Control<ListBox>(listBox).SelectedIndex));
     }
 
+    private bool Listed(string listBox, string item)
+    {
+        return fixture.OnForm(() => Control<ListBox>(listBox).Items.Contains(item));
+    }
+
     private static string MasterServerList()
     {
         using (WebClient web = new WebClient())
@@ -87,8 +92,10 @@ public class ServerJobsTests
 
             Console("reserve Console Pilot");
             Assert.Contains("console pilot", DataFile("ServerConfig", "ReserveList.txt"));
+            Assert.True(Listed("lBoxReserveList", "console pilot"));
             Console("unreserve Console Pilot");
             Assert.DoesNotContain("console pilot", DataFile("ServerConfig", "ReserveList.txt"));
+            Assert.False(Listed("lBoxReserveList", "console pilot"));
 
             Console("banplayer Nobody");
             Console("banip 10.9.8.7");
@@ -103,11 +110,19 @@ public class ServerJobsTests
             Console("servername Console Test Server");
             Assert.Equal("Console Test Server", fixture.OnForm(() => Control<TextBox>("tBoxServerName").Text));
             Assert.StartsWith("name Console Test Server", DataFile("ServerConfig", "ServerConfig.txt"));
+            Assert.Contains("Console Test Server,127.0.0.1,", MasterServerList());
             Console("servername " + name);
 
             Console("maxplayers 9");
             Assert.Equal(9, Globals.maxPlayers);
             Assert.Equal("9", fixture.OnForm(() => Control<ComboBox>("cBoxMaxPlayers").SelectedItem));
+            // 3 has no entry in the box: Apply answers "Invalid max player limit!" and falls back to 8.
+            Console("maxplayers 3");
+            MethodInfo apply = typeof(MainForm).GetMethod("buttonApplyChanges_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+            fixture.mainForm.BeginInvoke((Action)(() => apply.Invoke(fixture.mainForm, new object[] { null, EventArgs.Empty })));
+            TestClient.WaitFor(() => fixture.OnForm(() => Application.OpenForms.Count) > 1, "message box");
+            fixture.OnForm(() => Application.OpenForms[1].Close());
+            Assert.Equal(8, Globals.maxPlayers);
             Console("maxplayers 8");
 
             Console("serverip 127.0.0.1");
@@ -118,6 +133,18 @@ public class ServerJobsTests
             TestClient.WaitFor(() => client.net.Status == NetConnectionStatus.Disconnected);
             TestClient.WaitFor(() => !GALLAVOServer.playerList[client.playerID].active);
             client.playerID = -1;
+
+            using (TestClient cheat = new TestClient())
+            {
+                cheat.Join("Cheat", NewSteamID(), 0);
+                Console("banplayer Cheat");
+                TestClient.WaitFor(() => !GALLAVOServer.playerList[cheat.playerID].active);
+                cheat.playerID = -1;
+            }
+            bool listed = Listed("lBoxIpBanList", "127.0.0.1");
+            Console("unbanip 127.0.0.1");
+            Console("unbanplayer Cheat");
+            Assert.True(listed);
 
             int pool = cgNEATManager.maxSpawningPoolID;
             File.Copy(Path.Combine(Globals.IOPath, "SpawningPool", "cppn10.txt"), Path.Combine(Globals.IOPath, "Archive", "cppn0.txt"), true);
@@ -201,6 +228,7 @@ public class ServerJobsTests
             client.playerID = -1;
             Assert.True(BanList.PlayerIsOnBanList("Listed Pilot"));
             Assert.True(BanList.IPIsOnBanList("127.0.0.1"));
+            Assert.True(Listed("lBoxIpBanList", "127.0.0.1"));
         }
         }
         finally
