@@ -262,8 +262,7 @@ public static class HUD
             return;
         }
 
-        // A full screen menu lies over the HUD's controls, so a click on it is the menu's alone.
-        if (showHUD && (hudMenu == HUDMenu.NONE || hudMenu == HUDMenu.SYSTEM_RADAR || hudMenu == HUDMenu.SCAN_SCREEN))
+        if (showHUD)
         {
             uiContainer.Update();
 
@@ -272,9 +271,14 @@ public static class HUD
             statusBarHull.Update(Globals.player.ship.currentHull, Globals.player.ship.maxHull);
             statusBarXp.Update(Globals.player.xp, Globals.player.GetXpToNextLevel());
 
-            Radar.Update();
-            HotBar.Update();
-            WeaponBank.Update();
+            // A full screen menu lies over the radar, hot bar and weapon bank, so a click on it is
+            // the menu's alone. The icons stay live: they switch and close the menus.
+            if (hudMenu == HUDMenu.NONE || hudMenu == HUDMenu.SYSTEM_RADAR || hudMenu == HUDMenu.SCAN_SCREEN)
+            {
+                Radar.Update();
+                HotBar.Update();
+                WeaponBank.Update();
+            }
         }
 
         SquadronManager.Update();
