@@ -155,7 +155,7 @@ public class AlienDrone : GameObject
     public void Update()
     {
         //If the owner is not active we die
-        if (owner.active == false) { Die(); }
+        if (owner.active == false) { Die(); return; }
 
         // While the owner lands, the drone is frozen: no timers, targeting, friction or movement.
         if (owner.landing) { return; }
