@@ -163,6 +163,7 @@ public class AlienProjectile : BaseProjectile
         {
             particleList[next].position = position;
             particleList[next].size = scale;
+            dropTimer = 0f;
             next++;
             // next wraps at the list length, so the newest particle overwrites the oldest.
             if (next == particleList.Count) next = 0;
@@ -176,7 +177,6 @@ public class AlienProjectile : BaseProjectile
 
     private void UpdateElite()
     {
-        ttlTimer = ttlTimer + Globals.timeElapsed;
         if (ttlTimer > ttl)
         {
             active = false;
@@ -219,11 +219,11 @@ public class AlienProjectile : BaseProjectile
         transformMatrix = Matrix.CreateRotationY(weaponYaw);
         velocity = Vector3.Transform(localVelocity, transformMatrix);
         position = position + velocity * Globals.timeElapsed;
-        dropTimer += Globals.timeElapsed;
         if (dropTimer > AlienProjectile.dropRate)
         {
             particleList[next].position = position;
             particleList[next].size = Globals.projectileScale;
+            dropTimer = 0f;
             next++;
             if (next == particleList.Count) next = 0;
         }
