@@ -95,7 +95,7 @@ public class AlienShip : GameObject
 
         RandomizeAIAttributes();
 
-        // Every spawn, single or multiplayer, begins with the landing sequence.
+        // Every spawn begins with the landing sequence; SpawnMP may override this.
         InitLandingSequence(true);
     }
 
@@ -103,6 +103,7 @@ public class AlienShip : GameObject
     {
         // Passes a null owner, so Die never notifies a station for multiplayer spawns.
         Spawn(position, shipIndex, level, isElite, null);
+        InitLandingSequence(isLanding);
 
         this.aiCombatType = aiCombatType;
         // Any value other than 1 means -1.
