@@ -15,7 +15,7 @@ public class AlienSuperElite : GameObject
     public int health;
     public int maxHealth;
 
-    private Vector3 heading;
+    private Vector3 heading = defaultFacingVector;
     private Model shipModel;
     //Model list holds the same model several times, use same model for all entities
     private static List<Model> modelList;
@@ -98,9 +98,9 @@ public class AlienSuperElite : GameObject
             modelList.Add(mesh6);
             Model mesh7 = ModelMgr.GetRefToModelByName("alienSuperElite-01");
             modelList.Add(mesh7);
-
-            shipModel = modelList[0];
         }
+
+        shipModel = modelList[0];
     }
 
     private void InitBasicEffect()
