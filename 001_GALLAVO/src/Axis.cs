@@ -22,6 +22,8 @@ public class Axis
     position = new Vector3(0, 0, 0);
     size = 10000;
     active = false;
+    if (basicEffect == null)
+      basicEffect = new BasicEffect(Globals.graphicsDevMgr.GraphicsDevice);
     InitVertexBuffer();
   }
 
