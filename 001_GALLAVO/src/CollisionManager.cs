@@ -1751,7 +1751,7 @@ public static class CollisionManager
                 n = SpatialHashManager.hashTable[i, j].npcShips[r];
 
                 distance = Vector3.Distance(Globals.playerProjectileList[p].position, Globals.npcShipList[n].position);
-                if (distance < collisionDistance)
+                if (Globals.playerProjectileList[p].active && distance < collisionDistance)
                 {
                     // also tell the player he hit them
                     UIManager.SpawnFloatingTextDamageByPlayer(0, Globals.playerProjectileList[p].position, i, j);
@@ -1783,7 +1783,7 @@ public static class CollisionManager
 
                 n = SpatialHashManager.hashTable[i, j].repairDrones[r];
 
-                if (Globals.repairDroneList[n].active)
+                if (Globals.playerProjectileList[p].active && Globals.repairDroneList[n].active)
                 {
 
                     distance = Vector3.Distance(Globals.playerProjectileList[p].position, Globals.repairDroneList[n].position);
@@ -1815,7 +1815,7 @@ public static class CollisionManager
                 p = SpatialHashManager.hashTable[i, j].playerProjectiles[a];
 
                 n = SpatialHashManager.hashTable[i, j].alienShips[r];
-                if (Globals.alienShipList[n].active && !Globals.alienShipList[n].landing)
+                if (Globals.playerProjectileList[p].active && Globals.alienShipList[n].active && !Globals.alienShipList[n].landing)
                 {
 
                     distance = Vector3.Distance(Globals.playerProjectileList[p].position, Globals.alienShipList[n].position);
@@ -1857,7 +1857,7 @@ public static class CollisionManager
 
                 n = SpatialHashManager.hashTable[i, j].alienDrones[r];
                 // Drones are skipped while their owner is landing, not while the drone itself is.
-                if (Globals.alienDroneList[n].active && !Globals.alienDroneList[n].owner.landing)
+                if (Globals.playerProjectileList[p].active && Globals.alienDroneList[n].active && !Globals.alienDroneList[n].owner.landing)
                 {
 
                     distance = Vector3.Distance(Globals.playerProjectileList[p].position, Globals.alienDroneList[n].position);
@@ -1895,7 +1895,7 @@ public static class CollisionManager
                 p = SpatialHashManager.hashTable[i, j].playerProjectiles[a];
 
                 n = SpatialHashManager.hashTable[i, j].alienSuperElites[r];
-                if (Globals.alienSuperEliteList[n].active && !Globals.alienSuperEliteList[n].landing)
+                if (Globals.playerProjectileList[p].active && Globals.alienSuperEliteList[n].active && !Globals.alienSuperEliteList[n].landing)
                 {
 
                     distance = Vector3.Distance(Globals.playerProjectileList[p].position, Globals.alienSuperEliteList[n].position);
@@ -1935,7 +1935,7 @@ public static class CollisionManager
 
                 n = SpatialHashManager.hashTable[i, j].pirateShips[r];
 
-                if (Globals.pirateShipList[n].active && !Globals.pirateShipList[n].landing)
+                if (Globals.playerProjectileList[p].active && Globals.pirateShipList[n].active && !Globals.pirateShipList[n].landing)
                 {
 
                     distance = Vector3.Distance(Globals.playerProjectileList[p].position, Globals.pirateShipList[n].position);
@@ -1973,7 +1973,7 @@ public static class CollisionManager
                 p = SpatialHashManager.hashTable[i, j].playerProjectiles[a];
 
                 c = SpatialHashManager.hashTable[i, j].geonoids[b];
-                if (Globals.geonoidList[c].active && !Globals.geonoidList[c].landing)
+                if (Globals.playerProjectileList[p].active && Globals.geonoidList[c].active && !Globals.geonoidList[c].landing)
                 {
 
                     distance = Vector3.Distance(Globals.playerProjectileList[p].position, Globals.geonoidList[c].position);
@@ -2053,7 +2053,7 @@ public static class CollisionManager
 
                 z = SpatialHashManager.hashTable[i, j].otherPlayers[b];
 
-                if (Globals.otherPlayerList[z].active)
+                if (Globals.playerProjectileList[p].active && Globals.otherPlayerList[z].active)
                 {
 
                     distance = Vector3.Distance(Globals.playerProjectileList[p].position, Globals.otherPlayerList[z].position);
@@ -2601,7 +2601,7 @@ public static class CollisionManager
                 p = SpatialHashManager.hashTable[i, j].playerProjectiles[r];
 
                 n = SpatialHashManager.hashTable[i, j].asteroids[k];
-                if (Globals.asteroidList[n].active)
+                if (Globals.playerProjectileList[p].active && Globals.asteroidList[n].active)
                 {
                     float distance = Vector3.Distance(Globals.playerProjectileList[p].position, Globals.asteroidList[n].position);
 
@@ -2647,7 +2647,7 @@ public static class CollisionManager
 
                 c = SpatialHashManager.hashTable[i, j].stations[b];
                 distance = Vector3.Distance(Globals.playerProjectileList[p].position, Globals.stationList[c].position);
-                if (distance < collisionDistance)
+                if (Globals.playerProjectileList[p].active && distance < collisionDistance)
                 {
 
                     // Stations take no damage from player shots. They only absorb them, with a 0
@@ -2677,7 +2677,7 @@ public static class CollisionManager
                 p = SpatialHashManager.hashTable[i, j].playerProjectiles[a];
 
                 c = SpatialHashManager.hashTable[i, j].spaceBlobs[b];
-                if (Globals.spaceBlobList[c].active && !Globals.spaceBlobList[c].landing)
+                if (Globals.playerProjectileList[p].active && Globals.spaceBlobList[c].active && !Globals.spaceBlobList[c].landing)
                 {
 
                     distance = Vector3.Distance(Globals.playerProjectileList[p].position, Globals.spaceBlobList[c].position);
@@ -2712,7 +2712,7 @@ public static class CollisionManager
                 p = SpatialHashManager.hashTable[i, j].playerProjectiles[a];
 
                 n = SpatialHashManager.hashTable[i, j].alienStations[r];
-                if (Globals.alienStationList[n].active && !Globals.alienStationList[n].landing)
+                if (Globals.playerProjectileList[p].active && Globals.alienStationList[n].active && !Globals.alienStationList[n].landing)
                 {
 
                     distance = Vector3.Distance(Globals.playerProjectileList[p].position, Globals.alienStationList[n].position);
@@ -2749,7 +2749,7 @@ public static class CollisionManager
                 p = SpatialHashManager.hashTable[i, j].playerProjectiles[a];
 
                 n = SpatialHashManager.hashTable[i, j].pirateStations[r];
-                if (Globals.pirateStationList[n].active && !Globals.pirateStationList[n].landing)
+                if (Globals.playerProjectileList[p].active && Globals.pirateStationList[n].active && !Globals.pirateStationList[n].landing)
                 {
 
                     distance = Vector3.Distance(Globals.playerProjectileList[p].position, Globals.pirateStationList[n].position);
