@@ -569,7 +569,7 @@ public static class CollisionManager
         }
     }
 
-    public static void BoundVector(Vector3 v)
+    public static Vector3 BoundVector(Vector3 v)
     {
         if (v.X > SpatialHashManager.shipBoundingMaxX)
         {
@@ -588,6 +588,7 @@ public static class CollisionManager
         {
             v.Z = SpatialHashManager.shipBoundingMinZ;
         }
+        return v;
     }
 
     /// <summary>

@@ -258,7 +258,7 @@ namespace GALLAVO_Client_1_2
             nextPatrolPoint = 0;
 
             //bound station position
-            CollisionManager.BoundVector(this.position);
+            this.position = CollisionManager.BoundVector(this.position);
 
             //adjust patrol points
             patrolPoints[0].X = this.position.X + patrolPointOffset;
@@ -275,7 +275,7 @@ namespace GALLAVO_Client_1_2
 
             //bound patrol points
             for (int i = 0; i < this.patrolPoints.Length; i++)
-                CollisionManager.BoundVector(this.patrolPoints[i]);
+                this.patrolPoints[i] = CollisionManager.BoundVector(this.patrolPoints[i]);
         }
         /// <summary>
         /// Targets are tried in priority order: the local player, then other players, then NPC
