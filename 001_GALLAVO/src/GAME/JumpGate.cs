@@ -388,7 +388,7 @@ namespace GAME
                     // with the cones and stay fixed relative to them.
                     lightTransformMatrix = Matrix.CreateTranslation(p) * Matrix.CreateRotationY(coneRotation) * Matrix.CreateTranslation(position);
 
-                    projectedPosition = Globals.graphicsDevMgr.GraphicsDevice.Viewport.Project(p, Globals.chaseCamera.projectionMatrix, Globals.chaseCamera.viewMatrix, lightTransformMatrix);
+                    projectedPosition = Globals.graphicsDevMgr.GraphicsDevice.Viewport.Project(Vector3.Zero, Globals.chaseCamera.projectionMatrix, Globals.chaseCamera.viewMatrix, lightTransformMatrix);
                     position2d.X = projectedPosition.X;
                     position2d.Y = projectedPosition.Y;
 
