@@ -100,9 +100,9 @@ public class Grid
 
         float cellWidth = size / width;
 
-        // This constructor adds position into the vertex positions themselves.
-        Vector3 start = new Vector3(-size / 2, 0, -size / 2) + position;
-        Vector3 end = new Vector3(size / 2, 0, -size / 2) + position;
+        // Vertices are built around the origin; Draw applies position through the world matrix.
+        Vector3 start = new Vector3(-size / 2, 0, -size / 2);
+        Vector3 end = new Vector3(size / 2, 0, -size / 2);
 
         for (int i = 0; i < verts; i += 2)
         {
@@ -116,8 +116,8 @@ public class Grid
             end.Z = end.Z + cellWidth;
         }
 
-        start = new Vector3(-size / 2, 0, size / 2) + position;
-        end = new Vector3(-size / 2, 0, -size / 2) + position;
+        start = new Vector3(-size / 2, 0, size / 2);
+        end = new Vector3(-size / 2, 0, -size / 2);
 
         for (int i = 0; i < verts; i += 2)
         {
