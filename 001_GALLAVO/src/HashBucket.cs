@@ -93,6 +93,7 @@ public class HashBucket
         this.otherPlayers = new int[Globals.maxOtherPlayers];
         this.spaceBlobs = new int[Globals.maxSpaceBlobs];
         this.alienSuperElites = new int[Globals.maxAlienSuperElites];
+        this.pirateSuperElites = new int[Globals.maxPirateShips];
         // Room for ten drones per alien super elite.
         this.alienDrones = new int[Globals.maxAlienSuperElites * 10];
         this.geonoids = new int[Globals.maxGeonoids];
