@@ -88,6 +88,7 @@ public static class LogOffScreen
         uiContainer.Update();
         if (StateManager.gameState == State.inSpaceMP)
         {
+            uiContainerMp.Update();
             leaderBoard.Update();
         }
     }
