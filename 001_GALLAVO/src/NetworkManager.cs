@@ -1016,7 +1016,7 @@ public static class NetworkManager
             GeonoidType type = GeonoidType.mononoid;
 
             if (archetype == 2) type = GeonoidType.trinoid;
-            else type = GeonoidType.quadranoid;
+            else if (archetype == 3) type = GeonoidType.quadranoid;
 
             // Y stays 0, because every position in this file lives on the X/Z plane.
             Vector3 p = Vector3.Zero;
@@ -1055,7 +1055,7 @@ public static class NetworkManager
                 GeonoidType type = GeonoidType.mononoid;
 
                 if (archetype == 2) type = GeonoidType.trinoid;
-                else type = GeonoidType.quadranoid;
+                else if (archetype == 3) type = GeonoidType.quadranoid;
 
                 Vector3 p = Vector3.Zero;
                 p.X = posX;
