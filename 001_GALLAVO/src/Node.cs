@@ -128,7 +128,7 @@ public class Node
 
     private void step()
     {
-        if (Math.Floor(accumulator) % 2 >= 0)
+        if (Math.Floor(accumulator) % 2 == 0)
         {
             data = 1.0f;
         }
