@@ -76,6 +76,8 @@ public class PirateDrone : GameObject
             yaw += rotationRate * Globals.timeElapsed;
             yaw %= MathHelper.TwoPi;
 
+            InitDroneModel();
+
             foreach (ModelMesh mesh in model.Meshes)
             {
                 foreach (BasicEffect effect in mesh.Effects)
