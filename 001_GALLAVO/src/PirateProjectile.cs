@@ -183,6 +183,7 @@ public class PirateProjectile : BaseProjectile
             // Droplets are overwritten oldest first, and next wraps to 0 after the tenth.
             this.particleList[this.next].position = this.position;
             this.particleList[this.next].size = PirateProjectile.scale;
+            this.dropTimer = 0;
             this.next++;
 
             if (this.next == this.particleList.Count)
@@ -200,7 +201,6 @@ public class PirateProjectile : BaseProjectile
     private void UpdateElite()
     {
         // Expire Projectile
-        this.ttlTimer += Globals.timeElapsed;
         if (this.ttlTimer > PirateProjectile.ttl)
         {
             this.active = false;
@@ -261,13 +261,13 @@ public class PirateProjectile : BaseProjectile
 
 
         // Update Droplets
-        this.dropTimer += Globals.timeElapsed;
         if (this.dropTimer > PirateProjectile.dropRate)
         {
             this.particleList[this.next].position = this.position;
             // Elite droplets start at Globals.projectileScale, while plain ones use the shared
             // static scale.
             this.particleList[this.next].size = Globals.projectileScale;
+            this.dropTimer = 0;
             this.next++;
 
             if (this.next == this.particleList.Count)
