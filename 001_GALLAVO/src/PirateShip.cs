@@ -85,7 +85,7 @@ public class PirateShip : GameObject
         ship.RepairFully();
         drone.Spawn();
         RandomizeAIAttributes();
-        // Every spawn, single or multiplayer, begins in the landing sequence.
+        // Every spawn begins in the landing sequence; SpawnMP then applies the server's flag.
         InitLandingSequence(true);
 
     }
@@ -114,6 +114,7 @@ public class PirateShip : GameObject
         this.pursueDistance = AIManager.pursueDistance;
         this.turretDistance = AIManager.turretDistance;
         this.targetOffset = Vector3.Zero;
+        InitLandingSequence(isLanding);
 
 
     }
