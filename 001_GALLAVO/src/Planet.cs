@@ -23,8 +23,8 @@ public class Planet
     Model atmosphereModel;
     static VertexBuffer vBuffer;
     /// <summary>
-    /// Because this effect is static, the ring texture assigned in Spawn applies to every Planet.
-    /// DrawRing does not set the texture again.
+    /// Because this effect is static and shared by every Planet, DrawRing sets this planet's
+    /// ring texture on it before each draw.
     /// </summary>
     static BasicEffect basicEffect;
 
@@ -202,6 +202,7 @@ public class Planet
 
     public void DrawRing()
     {
+        basicEffect.Texture = ringTextureList[(int)ringTextureIndex];
         basicEffect.View = Globals.chaseCamera.viewMatrix;
         basicEffect.Projection = Globals.chaseCamera.projectionMatrix;
         basicEffect.World = Matrix.CreateScale(ringScale) * Matrix.CreateRotationY(ringRotation) * Matrix.CreateRotationX(ringTilt) * Matrix.CreateTranslation(position); ;
