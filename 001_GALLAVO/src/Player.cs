@@ -290,7 +290,13 @@ public class Player : GameObject
 
             // This runs after every pair is parsed, so ship stats are rebuilt from the loaded
             // shipIndex, component levels and mods.
+            int loadedShield = ship.currentShield;
+            int loadedArmor = ship.currentArmor;
+            int loadedHull = ship.currentHull;
             ChangeShip(shipIndex);
+            ship.currentShield = loadedShield;
+            ship.currentArmor = loadedArmor;
+            ship.currentHull = loadedHull;
             SanityCheckStatsAfterLoad();
             MissionManager.UpdateMissionText();
 
@@ -606,6 +612,7 @@ public class Player : GameObject
         hullPlating.Install();
         hullRepairSystem.Install();
         weaponReactor.Install();
+        ScaleShipToLevel();
 
         // Mod points are recomputed, not trusted from the file: level minus every spent mod. For
         // example, level 12 with 5 mods trained gives 7. Level 1 with no mods gives the default 1.
@@ -693,8 +700,17 @@ public class Player : GameObject
         if (!saveInProgress)
         {
             saveInProgress = true;
-            ThreadPool.QueueUserWorkItem(this.SaveToFile);
-            saveInProgress = false;
+            ThreadPool.QueueUserWorkItem(o =>
+            {
+                try
+                {
+                    SaveToFile(o);
+                }
+                finally
+                {
+                    saveInProgress = false;
+                }
+            });
         }
     }
 
@@ -2471,7 +2487,9 @@ public class Player : GameObject
     {
         if ((int)rank.currentRank > PlayerRank.minRank)
         {
-            SetRank(rank.currentRank - 1);
+            rank.currentRank = rank.currentRank - 1;
+            StarMapScreen.starMap.Clear();
+            StarMapScreen.Initialize();
         }
     }
 
