@@ -92,7 +92,8 @@ public class PointStarField
 
             // Culling uses the preferred back buffer size, so only stars that project inside those
             // bounds are drawn.
-            if (position2d.X >= 0 && position2d.X <= Globals.graphicsDevMgr.PreferredBackBufferWidth &&
+            if (Vector3.Transform(Globals.player.position + star.position, Globals.chaseCamera.viewMatrix).Z < 0 &&
+                position2d.X >= 0 && position2d.X <= Globals.graphicsDevMgr.PreferredBackBufferWidth &&
                 position2d.Y >= 0 && position2d.Y <= Globals.graphicsDevMgr.PreferredBackBufferHeight)  //if on screen draw it
                 Globals.spriteBatch.Draw(star.texture, position2d, null, star.color, 0, origin, .5f, SpriteEffects.None, 0);
         }
