@@ -83,7 +83,7 @@ public static class RNG
 		
 		// Set up table based on range of output.
 		float[] table = new float[(int)range];
-		for (int i = 0; i < range; i++)
+		for (int i = 0; i < (int)range; i++)
 		{
 			table[i] = 0;
 		}
@@ -102,7 +102,7 @@ public static class RNG
 			{
 				Console.WriteLine("ERROR, out of range" + result.ToString(System.Globalization.CultureInfo.InvariantCulture));				
 			}
-			for (int j = 0; j < range; j++)
+			for (int j = 0; j < (int)range; j++)
 			{
 				// Bucket j takes the first results below low + j + 1.
 				if (result < low + j + 1)
@@ -118,7 +118,7 @@ public static class RNG
 		Console.WriteLine("Float distribution from:" + low.ToString(System.Globalization.CultureInfo.InvariantCulture) + " to " + displayValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			
 		// Display the contents of the table
-		for (int i = 0; i < range; i++)
+		for (int i = 0; i < (int)range; i++)
 		{
 			tableValue = (int)low + i;
 			tableValuePlus1 = tableValue + 1;
