@@ -97,9 +97,11 @@ public class ServerList
 
     public void Update()
     {
-        foreach (ServerListItem s in serverList)
+        int lastIndex = (int)MathHelper.Min((firstItemIndex + displayCount), serverList.Count);
+
+        for (int i = firstItemIndex; i < lastIndex; i++)
         {
-            s.Update();
+            serverList[i].Update();
         }
     }
 
