@@ -949,7 +949,7 @@ public static class CollisionManager
 
                 SoundManager.ShipDamaged(i, j);
 
-                SpawnManager.SpawnProjectileImpact(Globals.spaceBlobProjectileList[p].position, SpaceBlobProjectile.color, i, j);
+                SpawnManager.SpawnProjectileImpact(Globals.spaceBlobProjectileList[p].position, Globals.spaceBlobProjectileList[p].color, i, j);
 
                 // bump the player
                 Vector3 tempVec = Globals.player.position - Globals.spaceBlobProjectileList[p].position;
@@ -1015,7 +1015,7 @@ public static class CollisionManager
 
                     SoundManager.AsteroidDamaged(i, j);
 
-                    SpawnManager.SpawnProjectileImpact(Globals.asteroidList[n].position, SpaceBlobProjectile.color, i, j);
+                    SpawnManager.SpawnProjectileImpact(Globals.asteroidList[n].position, Globals.spaceBlobProjectileList[p].color, i, j);
 
                     // Half the shot's velocity is added to the asteroid, so repeated hits keep
                     // pushing it along the line of fire.
@@ -1049,7 +1049,7 @@ public static class CollisionManager
                         UIManager.SpawnFloatingTextDamageByOther(Globals.spaceBlobProjectileList[n].damage, Globals.spaceBlobProjectileList[n].position, i, j);
 
                         // cool spark feedback
-                        SpawnManager.SpawnProjectileImpact(Globals.spaceBlobProjectileList[n].position, SpaceBlobProjectile.color, i, j);
+                        SpawnManager.SpawnProjectileImpact(Globals.spaceBlobProjectileList[n].position, Globals.spaceBlobProjectileList[n].color, i, j);
 
                         Globals.spaceBlobProjectileList[n].active = false;
 
@@ -1179,7 +1179,7 @@ public static class CollisionManager
                         UIManager.SpawnFloatingTextDamageByOther(Globals.spaceBlobProjectileList[n].damage, Globals.spaceBlobProjectileList[n].position, i, j);
 
                         // cool spark feedback
-                        SpawnManager.SpawnProjectileImpact(Globals.spaceBlobProjectileList[n].position, SpaceBlobProjectile.color, i, j);
+                        SpawnManager.SpawnProjectileImpact(Globals.spaceBlobProjectileList[n].position, Globals.spaceBlobProjectileList[n].color, i, j);
 
                         Globals.spaceBlobProjectileList[n].active = false;
 
@@ -1214,7 +1214,7 @@ public static class CollisionManager
                         UIManager.SpawnFloatingTextDamageByOther(Globals.spaceBlobProjectileList[n].damage, Globals.spaceBlobProjectileList[n].position, i, j);
 
                         // cool spark feedback
-                        SpawnManager.SpawnProjectileImpact(Globals.spaceBlobProjectileList[n].position, SpaceBlobProjectile.color, i, j);
+                        SpawnManager.SpawnProjectileImpact(Globals.spaceBlobProjectileList[n].position, Globals.spaceBlobProjectileList[n].color, i, j);
 
                         Globals.spaceBlobProjectileList[n].active = false;
 
@@ -1247,7 +1247,7 @@ public static class CollisionManager
                     UIManager.SpawnFloatingTextDamageByOther(Globals.spaceBlobProjectileList[n].damage, Globals.spaceBlobProjectileList[n].position, i, j);
 
                     // cool spark feedback
-                    SpawnManager.SpawnProjectileImpact(Globals.spaceBlobProjectileList[n].position, SpaceBlobProjectile.color, i, j);
+                    SpawnManager.SpawnProjectileImpact(Globals.spaceBlobProjectileList[n].position, Globals.spaceBlobProjectileList[n].color, i, j);
 
                     Globals.spaceBlobProjectileList[n].active = false;
 

@@ -15,7 +15,7 @@ public class SpaceBlobProjectile : BaseProjectile
     /// 33-pixel-wide texture gives 16).
     /// </summary>
     static Texture2D texture;
-    public static Color color;
+    public Color color;
     List<ProjectileParticle> particleList;
     static Vector3 projectedPosition;
     static Vector2 position2d;
