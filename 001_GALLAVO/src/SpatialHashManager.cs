@@ -1187,7 +1187,7 @@ public static class SpatialHashManager
         // Scans the whole drone list. sectorX and sectorZ only place the floating text.
         foreach (AlienDrone ad in Globals.alienDroneList)
         {
-            if (Vector3.Distance(ad.position, position) < radius)
+            if (ad.active == true && Vector3.Distance(ad.position, position) < radius)
             {
                 ad.TakeDamage(damage, from);
                 if (from == Globals.player)
