@@ -61,7 +61,7 @@ public static class StateManager
         // keep the scene already loaded.
         if (StateManager.previousGameState == State.atValdaviaLogo || StateManager.previousGameState == State.atMineVexLogo || StateManager.previousGameState == State.atLoading ||
             StateManager.previousGameState == State.isDeadSP || StateManager.previousGameState == State.inSpaceDefense || StateManager.previousGameState == State.isDeadDefense ||
-            StateManager.previousGameState == State.inSpaceMP || StateManager.previousGameState == State.isDeadMP)
+            StateManager.previousGameState == State.inSpaceMP || StateManager.previousGameState == State.isDeadMP || StateManager.previousGameState == State.inSpaceSP)
         {
             ZoneManager.LoadMainMenuScene();
         }
