@@ -81,7 +81,7 @@ public class StatusBar : UiElement
         
 
         //Values are displayed as a series of ten blocks. Each block represents a tenth of the max value.
-        int slotsToFill = value / (maxValue / 10);
+        int slotsToFill = (int)((long)value * 10 / maxValue);
         indicator.Width = blockWidth;
 
         for (int i = 0; i < slotsToFill; i++)
