@@ -95,9 +95,10 @@ public class StringBox : UiElement
         Vector2 tempWord = Vector2.Zero;
         foreach (string str in strArray)
         {
-            tempString = font.MeasureString(text);
+            int lineStart = text.LastIndexOf(System.Environment.NewLine);
+            tempString = font.MeasureString(lineStart < 0 ? text : text.Substring(lineStart + System.Environment.NewLine.Length));
             tempWord = font.MeasureString(str);
-            // MeasureString on multi-line text returns the widest line. A single word wider than
+            // Only the current (last) line is measured. A single word wider than
             // maxWidth still lands on its own line.
             if ((tempString.X + tempWord.X) < this.maxWidth)
             {
