@@ -136,7 +136,7 @@ public class UiElement
     {
         float ax = position.X * UIManager.uiScale;
         float ay = position.Y * UIManager.uiScale;
-        position.X = (int)(Globals.graphicsDevMgr.PreferredBackBufferWidth/2 - ax);
+        position.X = (int)(Globals.graphicsDevMgr.PreferredBackBufferWidth - ax);
         position.Y = (int)(Globals.graphicsDevMgr.PreferredBackBufferHeight/2  + ay);
     }
 
