@@ -24,6 +24,10 @@ public class AlienSuperElite
 	public float vx;
 	public float vz;
 
+	//fractional movement not yet applied to the position
+	private float remainderX;
+	private float remainderZ;
+
 	public AlienSuperElite( int zoneID)
 	{
 		this.zoneID = zoneID;
@@ -65,8 +69,12 @@ public class AlienSuperElite
 	public void Update()
 	{
 		//move the position based on the heading
-		px += (int)(vx * TimeMgr.timeElapsed);
-		pz += (int)(vz * TimeMgr.timeElapsed);
+		remainderX += vx * TimeMgr.timeElapsed;
+		remainderZ += vz * TimeMgr.timeElapsed;
+		px += (int)remainderX;
+		pz += (int)remainderZ;
+		remainderX -= (int)remainderX;
+		remainderZ -= (int)remainderZ;
 
 		//bounce off the high z coordinate edge of the zone
 		if (pz > Zone.spawnMax)
