@@ -35,14 +35,13 @@ public static class BanList
 
 			//read the first line
 			string BannedName = null;
-			// Blank lines are skipped. Other lines are kept as read, with no trimming or
-			// lowercasing.
+			// Blank lines are skipped. Other lines are lowercased, with no trimming.
 			while ((BannedName = srBannedNames.ReadLine()) != null)
 			{
 				//add the name to the list
 				if (BannedName != "")
 				{
-					nameBanList.Add(BannedName);
+					nameBanList.Add(BannedName.ToLower());
 				}
 			}
 
