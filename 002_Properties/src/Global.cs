@@ -716,22 +716,39 @@ public class CPPN
             // Throws if the loaded network has no node at biasIndex, which also triggers the
             // fallback.
             nodes[biasIndex].data = biasValue;
+            ComputeCPPNDepth();
+            ComputeRows();
         }
         catch
         {
             Globals.refToMain.WriteToErrorLog(" *Exception loading CPPN from file " + fileName);
             // This instance is refilled from pool 3, yet the caller still gets false.
-            LoadFromSpawningPool(3);
+            if (!loadingSpawningPool)
+            {
+                LoadFromSpawningPool(3);
+            }
             return false;
         }
         return true;
     }
 
      
+    private bool loadingSpawningPool = false;
+
     public void LoadFromSpawningPool(int spawningPoolID)
     {
         string fileName = Globals.IOPath + @"\SpawningPool\cppn" + spawningPoolID.ToString() + ".txt";
-        if (LoadFromFile(fileName, cgNEATManager.biasNode, cgNEATManager.biasValue))
+        bool loaded;
+        loadingSpawningPool = true;
+        try
+        {
+            loaded = LoadFromFile(fileName, cgNEATManager.biasNode, cgNEATManager.biasValue);
+        }
+        finally
+        {
+            loadingSpawningPool = false;
+        }
+        if (loaded)
         {
             // A pool network starts fresh, whatever counts its file stored.
             shotsFired = 0;
