@@ -177,6 +177,7 @@ public class Player
         dronePurchased = false;
         warheadPurchased = false;
         teleportCharging = false;
+        arenaScore = 0;
 
         zoneID = -1;
         dronepx = 0;
