@@ -105,6 +105,7 @@ public class NPCProjectile : BaseProjectile {
             // The 10 particles are a ring: each drop overwrites the oldest slot.
             particleList[next].position = position;
             particleList[next].size = Globals.projectileScale;
+            dropTimer = 0.0f;
             next++;
 
             if (next == particleList.Count)
