@@ -151,6 +151,8 @@ public class HudTests
         }
         HUD.Update();
         Assert.Equal(State.atMainMenu, StateManager.gameState);
+        // The menu's own scene replaces the zone that was left.
+        Assert.Equal("Main Menu", ZoneManager.currentZone.name);
         P.xp = 0;
     }
 

@@ -246,6 +246,15 @@ public class MainMenuTests
             Assert.Equal("MP character data loaded from Steam Cloud.", Status());
             Press(Keys.Escape);
             Assert.Equal(State.atMainMenu, StateManager.gameState);
+
+            // From level 10 on, a loaded character keeps the damage it was saved with.
+            string save = SteamManager.FileExists("SPSave.txt") ? SteamManager.GetFileOnRemoteStorage("SPSave.txt") : "level 1\n";
+            SteamManager.SaveFileOnRemoteStorage("SPSave.txt", "level 12\ncurrentShield 3\ncurrentArmor 4\ncurrentHull 5\n");
+            MainMenuScreen.PressSpButton();
+            Assert.Equal(new[] { 3, 4, 5 }, new[] { Globals.player.ship.currentShield, Globals.player.ship.currentArmor, Globals.player.ship.currentHull });
+            SteamManager.SaveFileOnRemoteStorage("SPSave.txt", save);
+            MainMenuScreen.PressSpButton();
+            StateManager.BeginStateAtMainMenu();
         });
     }
 

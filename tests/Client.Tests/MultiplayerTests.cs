@@ -360,6 +360,19 @@ public class MultiplayerTests
             Frames(10);
             Assert.False(blob.active);
             Assert.Equal(blobKills + 1, Globals.player.blobKills);
+
+            // Archetype 1 is a mononoid.
+            NetBuffer spawn = server.net.CreateBuffer();
+            spawn.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.spawnGeonoid);
+            spawn.WriteRangedInteger(0, 128, 0);
+            spawn.WriteRangedInteger(0, 1024, 5);
+            spawn.WriteRangedInteger(1, 3, 1);
+            spawn.WriteRangedInteger(0, 1, 0);
+            spawn.WriteRangedInteger(-1000000, 1000000, 100);
+            spawn.WriteRangedInteger(-1000000, 1000000, 200);
+            server.Send(spawn);
+            Frames(10);
+            Assert.Equal(GeonoidType.mononoid, Globals.geonoidList[0].type);
             game.Do(() => StateManager.BeginStateAtMainMenu());
         }
     }

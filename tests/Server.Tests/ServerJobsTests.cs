@@ -104,6 +104,11 @@ public class ServerJobsTests
             Console("unbanplayer Nobody");
             Console("unbanip 10.9.8.7");
             Assert.DoesNotContain("nobody", DataFile("ServerConfig", "BannedNames.txt"));
+            // A name written to the file by hand, in capitals, is unbanned too.
+            File.AppendAllText(Path.Combine(Globals.IOPath, "ServerConfig", "BannedNames.txt"), "Rogue\n");
+            BanList.Initialize();
+            Console("unbanplayer Rogue");
+            Assert.DoesNotContain("Rogue", DataFile("ServerConfig", "BannedNames.txt"));
             Assert.DoesNotContain("10.9.8.7", DataFile("ServerConfig", "BannedIPs.txt"));
 
             string name = Globals.serverName;
@@ -641,6 +646,15 @@ public class ServerJobsTests
                 r.ReadFloat(); r.ReadFloat();
                 return r.ReadRangedInteger(-1, 128) == a.playerID && h == health - 5;
             }, "super elite");
+
+            // At a low level's speed each tick moves the boss less than one unit; it still moves.
+            AlienSuperElite boss = zone.superElite;
+            boss.changeDirectionTimer = float.MinValue;
+            boss.vx = 0.01f;
+            boss.vz = 0.01f;
+            int x = boss.px;
+            TestClient.WaitFor(() => boss.px != x, "super elite moves");
+            boss.changeDirectionTimer = 0;
         }
     }
 
