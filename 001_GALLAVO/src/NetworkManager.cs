@@ -501,21 +501,21 @@ public static class NetworkManager
         try
             {
             // The layout matches SendFireMessage, whose first two floats are the shooter's
-            // position; they are read here as aimX and aimZ. selectedWeapon uses 0..4 (3 bits) and
-            // damage uses 0..32000 (15 bits) on both sides.
+            // position. selectedWeapon uses 0..4 (3 bits) and damage uses 0..32000 (15 bits) on
+            // both sides.
             int playerID = netBuffer.ReadRangedInteger(0, 128);
-            float aimX = netBuffer.ReadFloat();
-            float aimZ = netBuffer.ReadFloat();
+            float px = netBuffer.ReadFloat();
+            float pz = netBuffer.ReadFloat();
             float aimYaw = netBuffer.ReadFloat();
             int selectedWeapon = netBuffer.ReadRangedInteger(0, 4);
             int damage = netBuffer.ReadRangedInteger(0, 32000);
             float dronePX = netBuffer.ReadFloat();
             float dronePZ = netBuffer.ReadFloat();
-            float droneYaw = netBuffer.ReadFloat();
+            float droneAimYaw = netBuffer.ReadFloat();
             
             // The index must exist, or the catch reports an invalid fire message and no shot
             // appears.
-            Globals.otherPlayerList[playerID].FireWeapon(playerID, aimX, aimZ, aimYaw, selectedWeapon, damage, dronePX, dronePZ, droneYaw);
+            Globals.otherPlayerList[playerID].FireWeapon(playerID, px, pz, aimYaw, selectedWeapon, damage, dronePX, dronePZ, droneAimYaw);
             }
 
         catch
@@ -808,14 +808,14 @@ public static class NetworkManager
         {
         try
             {
-            int zoneID = netBuffer.ReadRangedInteger(0, 128);
-            int sid = netBuffer.ReadRangedInteger(0, 1024);
+            int stationID = netBuffer.ReadRangedInteger(0, 128);
+            int level = netBuffer.ReadRangedInteger(0, 1024);
             int posX = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
             int posZ = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
 
             // The final argument is true for a single spawn and false when the same call comes
             // from the full-zone message. Otherwise the record layouts match.
-            SpawnManager.MPSpawnAlienStation(zoneID, sid, posX, posZ, true);
+            SpawnManager.MPSpawnAlienStation(stationID, level, posX, posZ, true);
             }
 
         catch
@@ -825,23 +825,23 @@ public static class NetworkManager
         }
 
     /// <summary>
-    /// A full-zone message repeats the single-spawn record lvl times, and a count of 0 spawns
+    /// A full-zone message repeats the single-spawn record count times, and a count of 0 spawns
     /// nothing.
     /// </summary>
     private static void ParseFullZoneAlienStationSpawnMessage()
         {
         try
             {
-            int lvl = netBuffer.ReadRangedInteger(0, 128);
+            int count = netBuffer.ReadRangedInteger(0, 128);
 
-            for (int i = 0; i < lvl; i++)
+            for (int i = 0; i < count; i++)
                 {
-                int zoneID = netBuffer.ReadRangedInteger(0, 128);
-                int sid = netBuffer.ReadRangedInteger(0, 1024);
+                int stationID = netBuffer.ReadRangedInteger(0, 128);
+                int level = netBuffer.ReadRangedInteger(0, 1024);
                 int posX = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
                 int posZ = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
 
-                SpawnManager.MPSpawnAlienStation(zoneID, sid, posX, posZ, false);
+                SpawnManager.MPSpawnAlienStation(stationID, level, posX, posZ, false);
                 }
             }
 
@@ -855,27 +855,27 @@ public static class NetworkManager
         {
         try
             {
-            int lvl = netBuffer.ReadRangedInteger(0, 128);
+            int count = netBuffer.ReadRangedInteger(0, 128);
 
-            for (int i = 0; i < lvl; i++)
+            for (int i = 0; i < count; i++)
                 {
-                int zoneID = netBuffer.ReadRangedInteger(0, 128);
-                int alienID = netBuffer.ReadRangedInteger(0, 1024);
-                // The archetype upper bound comes from maxAlienArchetype. The writer must use the
+                int alienID = netBuffer.ReadRangedInteger(0, 128);
+                int level = netBuffer.ReadRangedInteger(0, 1024);
+                // The shipIndex upper bound comes from maxAlienArchetype. The writer must use the
                 // same bound, or the bit width differs and later fields shift.
-                int archetype = netBuffer.ReadRangedInteger(0, NetworkManager.maxAlienArchetype);
-                bool runner = netBuffer.ReadBoolean();
+                int shipIndex = netBuffer.ReadRangedInteger(0, NetworkManager.maxAlienArchetype);
+                bool isElite = netBuffer.ReadBoolean();
                 int combatType = netBuffer.ReadRangedInteger(0, 16);
-                int direction = netBuffer.ReadRangedInteger(-1, 1);
-                // Orbit distance travels in 20000..40000, which is 15 bits. Direction travels in
-                // -1..1 and orbit offset in 0..24.
-                int orbitDistance = netBuffer.ReadRangedInteger(NetworkManager.minOrbitalDistance, NetworkManager.maxOrbitalDistance);
-                int orbitOffset = netBuffer.ReadRangedInteger(0, 24);
+                int orbitalDirection = netBuffer.ReadRangedInteger(-1, 1);
+                // orbitalDistance travels in 20000..40000, which is 15 bits. orbitalDirection
+                // travels in -1..1 and cppnID in 0..24.
+                int orbitalDistance = netBuffer.ReadRangedInteger(NetworkManager.minOrbitalDistance, NetworkManager.maxOrbitalDistance);
+                int cppnID = netBuffer.ReadRangedInteger(0, 24);
                 int posX = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
                 int posZ = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
 
                 // Both trailing flags are false here and true in ParseSpawnAlienMessage.
-                SpawnManager.MPSpawnAlien(zoneID, alienID, archetype, runner, (AICombatType)combatType, direction, orbitDistance, orbitOffset, posX, posZ, false, false);
+                SpawnManager.MPSpawnAlien(alienID, level, shipIndex, isElite, (AICombatType)combatType, orbitalDirection, orbitalDistance, cppnID, posX, posZ, false, false);
                 }
             }
 
@@ -889,18 +889,18 @@ public static class NetworkManager
         {
         try
             {
-            int zoneID = netBuffer.ReadRangedInteger(0, 128);
-            int alienID = netBuffer.ReadRangedInteger(0, 1024);
-            int archetype = netBuffer.ReadRangedInteger(0, maxAlienArchetype);
-            bool runner = netBuffer.ReadBoolean();
+            int alienID = netBuffer.ReadRangedInteger(0, 128);
+            int level = netBuffer.ReadRangedInteger(0, 1024);
+            int shipIndex = netBuffer.ReadRangedInteger(0, maxAlienArchetype);
+            bool isElite = netBuffer.ReadBoolean();
             int combatType = netBuffer.ReadRangedInteger(0, 16);
-            int direction = netBuffer.ReadRangedInteger(-1, 1);
-            int orbitDistance = netBuffer.ReadRangedInteger(minOrbitalDistance, maxOrbitalDistance);
-            int orbitOffset = netBuffer.ReadRangedInteger(0, 24);
+            int orbitalDirection = netBuffer.ReadRangedInteger(-1, 1);
+            int orbitalDistance = netBuffer.ReadRangedInteger(minOrbitalDistance, maxOrbitalDistance);
+            int cppnID = netBuffer.ReadRangedInteger(0, 24);
             int posX = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
             int posZ = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
 
-            SpawnManager.MPSpawnAlien(zoneID, alienID, archetype, runner, (AICombatType)combatType, direction, orbitDistance, orbitOffset, posX, posZ, true, true);
+            SpawnManager.MPSpawnAlien(alienID, level, shipIndex, isElite, (AICombatType)combatType, orbitalDirection, orbitalDistance, cppnID, posX, posZ, true, true);
             }
 
         catch
@@ -913,12 +913,12 @@ public static class NetworkManager
         {
         try
             {
-            int zoneID = netBuffer.ReadRangedInteger(0, 128);
-            int sid = netBuffer.ReadRangedInteger(0, 1024);
+            int stationID = netBuffer.ReadRangedInteger(0, 128);
+            int level = netBuffer.ReadRangedInteger(0, 1024);
             int posX = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
             int posZ = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
 
-            SpawnManager.MPSpawnPirateStation(zoneID, sid, posX, posZ, true);
+            SpawnManager.MPSpawnPirateStation(stationID, level, posX, posZ, true);
             }
 
         catch
@@ -931,18 +931,18 @@ public static class NetworkManager
         {
         try
             {
-            int zoneID = netBuffer.ReadRangedInteger(0, 128);
-            int pirateID = netBuffer.ReadRangedInteger(0, 1024);
-            int archetype = netBuffer.ReadRangedInteger(0, maxPirateArchetype);
-            bool runner = netBuffer.ReadBoolean();
+            int pirateID = netBuffer.ReadRangedInteger(0, 128);
+            int level = netBuffer.ReadRangedInteger(0, 1024);
+            int shipIndex = netBuffer.ReadRangedInteger(0, maxPirateArchetype);
+            bool isElite = netBuffer.ReadBoolean();
             int combatType = netBuffer.ReadRangedInteger(0, 16);
-            int direction = netBuffer.ReadRangedInteger(-1, 1);
-            int orbitDistance = netBuffer.ReadRangedInteger(minOrbitalDistance, maxOrbitalDistance);
-            int orbitOffset = netBuffer.ReadRangedInteger(0, 24);
+            int orbitalDirection = netBuffer.ReadRangedInteger(-1, 1);
+            int orbitalDistance = netBuffer.ReadRangedInteger(minOrbitalDistance, maxOrbitalDistance);
+            int cppnID = netBuffer.ReadRangedInteger(0, 24);
             int posX = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
             int posZ = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
 
-            SpawnManager.MPSpawnPirate(zoneID, pirateID, archetype, runner, (AICombatType)combatType, direction, orbitDistance, orbitOffset, posX, posZ, true, true);
+            SpawnManager.MPSpawnPirate(pirateID, level, shipIndex, isElite, (AICombatType)combatType, orbitalDirection, orbitalDistance, cppnID, posX, posZ, true, true);
             }
 
         catch
@@ -955,22 +955,22 @@ public static class NetworkManager
         {
         try
             {
-            int lvl = netBuffer.ReadRangedInteger(0, 128);
+            int count = netBuffer.ReadRangedInteger(0, 128);
 
-            for (int i = 0; i < lvl; i++)
+            for (int i = 0; i < count; i++)
                 {
-                int zoneID = netBuffer.ReadRangedInteger(0, 128);
-                int pirateID = netBuffer.ReadRangedInteger(0, 1024);
-                int archetype = netBuffer.ReadRangedInteger(0, maxPirateArchetype);
-                bool runner = netBuffer.ReadBoolean();
+                int pirateID = netBuffer.ReadRangedInteger(0, 128);
+                int level = netBuffer.ReadRangedInteger(0, 1024);
+                int shipIndex = netBuffer.ReadRangedInteger(0, maxPirateArchetype);
+                bool isElite = netBuffer.ReadBoolean();
                 int combatType = netBuffer.ReadRangedInteger(0, 16);
-                int direction = netBuffer.ReadRangedInteger(-1, 1);
-                int orbitDistance = netBuffer.ReadRangedInteger(minOrbitalDistance, maxOrbitalDistance);
-                int orbitOffset = netBuffer.ReadRangedInteger(0, 24);
+                int orbitalDirection = netBuffer.ReadRangedInteger(-1, 1);
+                int orbitalDistance = netBuffer.ReadRangedInteger(minOrbitalDistance, maxOrbitalDistance);
+                int cppnID = netBuffer.ReadRangedInteger(0, 24);
                 int posX = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
                 int posZ = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
 
-                SpawnManager.MPSpawnPirate(zoneID, pirateID, archetype, runner, (AICombatType)combatType, direction, orbitDistance, orbitOffset, posX, posZ, false, false);
+                SpawnManager.MPSpawnPirate(pirateID, level, shipIndex, isElite, (AICombatType)combatType, orbitalDirection, orbitalDistance, cppnID, posX, posZ, false, false);
                 }
             }
 
@@ -984,16 +984,16 @@ public static class NetworkManager
         {
         try
             {
-            int lvl = netBuffer.ReadRangedInteger(0, 128);
+            int count = netBuffer.ReadRangedInteger(0, 128);
 
-            for (int i = 0; i < lvl; i++)
+            for (int i = 0; i < count; i++)
                 {
-                int zoneID = netBuffer.ReadRangedInteger(0, 128);
-                int sid = netBuffer.ReadRangedInteger(0, 1024);
+                int stationID = netBuffer.ReadRangedInteger(0, 128);
+                int level = netBuffer.ReadRangedInteger(0, 1024);
                 int posX = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
                 int posZ = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
 
-                SpawnManager.MPSpawnPirateStation(zoneID, sid, posX, posZ, false);
+                SpawnManager.MPSpawnPirateStation(stationID, level, posX, posZ, false);
                 }
             }
 
@@ -1007,10 +1007,10 @@ public static class NetworkManager
         {
         try
             {
-            int zoneID = netBuffer.ReadRangedInteger(0, 128);
-            int geonoidID = netBuffer.ReadRangedInteger(0, 1024);
+            int geonoidID = netBuffer.ReadRangedInteger(0, 128);
+            int level = netBuffer.ReadRangedInteger(0, 1024);
             int archetype = netBuffer.ReadRangedInteger(1, 3);
-            int orbitOffset = netBuffer.ReadRangedInteger(0, 1);
+            int patrolDirection = netBuffer.ReadRangedInteger(0, 1);
             int posX = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
             int posZ = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
             GeonoidType type = GeonoidType.mononoid;
@@ -1023,7 +1023,7 @@ public static class NetworkManager
             p.X = posX;
             p.Z = posZ;
 
-            SpawnManager.MpSpawnGeonoid(zoneID, geonoidID, p, type, orbitOffset, true);
+            SpawnManager.MpSpawnGeonoid(geonoidID, level, p, type, patrolDirection, true);
             }
 
         catch
@@ -1036,20 +1036,20 @@ public static class NetworkManager
         {
         try
             {
-            int lvl = netBuffer.ReadRangedInteger(0, 128);
-            int zoneID;
+            int count = netBuffer.ReadRangedInteger(0, 128);
             int geonoidID;
+            int level;
             int archetype;
-            int orbitOffset;
+            int patrolDirection;
             int posX;
             int posZ;
 
-            for (int i = 0; i < lvl; i++)
+            for (int i = 0; i < count; i++)
                 {
-                zoneID = netBuffer.ReadRangedInteger(0, 128);
-                geonoidID = netBuffer.ReadRangedInteger(0, 1024);
+                geonoidID = netBuffer.ReadRangedInteger(0, 128);
+                level = netBuffer.ReadRangedInteger(0, 1024);
                 archetype = netBuffer.ReadRangedInteger(1, 3);
-                orbitOffset = netBuffer.ReadRangedInteger(0, 1);
+                patrolDirection = netBuffer.ReadRangedInteger(0, 1);
                 posX = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
                 posZ = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
                 GeonoidType type = GeonoidType.mononoid;
@@ -1061,7 +1061,7 @@ public static class NetworkManager
                 p.X = posX;
                 p.Z = posZ;
 
-                SpawnManager.MpSpawnGeonoid(zoneID, geonoidID, p, type, orbitOffset, false);
+                SpawnManager.MpSpawnGeonoid(geonoidID, level, p, type, patrolDirection, false);
                 }
             }
 
@@ -1075,16 +1075,16 @@ public static class NetworkManager
         {
         try
             {
-            // The zone ID is read in 0..1024 here, not 0..128 as elsewhere, so the writer must use
-            // the same range.
-            int zoneID = netBuffer.ReadRangedInteger(0, 1024);
-            int sid = netBuffer.ReadRangedInteger(0, 2);
+            // The level is read in 0..1024, as in the spawn messages, so the writer must use the
+            // same range.
+            int level = netBuffer.ReadRangedInteger(0, 1024);
+            int color = netBuffer.ReadRangedInteger(0, 2);
             // Health is a full Int32 and may arrive negative. Any value below 1 counts as a kill.
             int health = netBuffer.ReadInt32();
             int posX = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
             int posZ = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
-            float ox = netBuffer.ReadFloat();
-            float oz = netBuffer.ReadFloat();
+            float vx = netBuffer.ReadFloat();
+            float vz = netBuffer.ReadFloat();
             int lastHit = netBuffer.ReadRangedInteger(-1, 128);
 
             // Only the first entry of spaceBlobList is updated here. Health is stored before the
@@ -1105,7 +1105,7 @@ public static class NetworkManager
 
             else
                 {
-                Globals.spaceBlobList[0].UpdateMP(zoneID, sid, health, posX, posZ, ox, oz);
+                Globals.spaceBlobList[0].UpdateMP(level, color, health, posX, posZ, vx, vz);
                 }
             }
 
@@ -1119,14 +1119,14 @@ public static class NetworkManager
         {
         try
             {
-            int zoneID = netBuffer.ReadRangedInteger(0, 1024);
+            int level = netBuffer.ReadRangedInteger(0, 1024);
             int health = netBuffer.ReadInt32();
-            // Combat type is read in 0..24 here, against 0..16 in the spawn messages.
-            int combatType = netBuffer.ReadRangedInteger(0, 24);
+            // cppnIndex is read in 0..24, as cppnID is in the spawn messages.
+            int cppnIndex = netBuffer.ReadRangedInteger(0, 24);
             int posX = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
             int posZ = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
-            float ox = netBuffer.ReadFloat();
-            float oz = netBuffer.ReadFloat();
+            float vx = netBuffer.ReadFloat();
+            float vz = netBuffer.ReadFloat();
             int lastHit = netBuffer.ReadRangedInteger(-1, 128);
 
             Globals.alienSuperEliteList[0].health = health;
@@ -1143,7 +1143,7 @@ public static class NetworkManager
 
             else
                 {
-                Globals.alienSuperEliteList[0].UpdateMP(zoneID, health, combatType, posX, posZ, ox, oz);
+                Globals.alienSuperEliteList[0].UpdateMP(level, health, cppnIndex, posX, posZ, vx, vz);
                 }
             }
 
@@ -1159,15 +1159,15 @@ public static class NetworkManager
             {
             int posX = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
             int posZ = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
-            int strength = netBuffer.ReadRangedInteger(1, 5);
+            int color = netBuffer.ReadRangedInteger(1, 5);
 
             Vector3 p = Vector3.Zero;
             p.X = posX;
             p.Z = posZ;
 
-            // A freshly spawned vortex gets a fixed life of 60000. The full-zone message below
-            // carries the life value on the wire instead.
-            SpawnManager.MPSpawnVortex(p, strength, 60000f);
+            // A freshly spawned vortex gets a fixed ttl of 60000. The full-zone message below
+            // carries the ttl value on the wire instead.
+            SpawnManager.MPSpawnVortex(p, color, 60000f);
             }
 
         catch
@@ -1180,18 +1180,18 @@ public static class NetworkManager
         {
         try
             {
-            // The field order differs from ParseSpawnVortexMessage: life comes before strength,
-            // and strength is 1..5.
+            // The field order differs from ParseSpawnVortexMessage: ttl comes before color,
+            // and color is 1..5.
             int posX = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
             int posZ = netBuffer.ReadRangedInteger(zoneMin, zoneMax);
-            float life = netBuffer.ReadFloat();
-            int strength = netBuffer.ReadRangedInteger(1, 5);
+            float ttl = netBuffer.ReadFloat();
+            int color = netBuffer.ReadRangedInteger(1, 5);
 
             Vector3 p = Vector3.Zero;
             p.X = posX;
             p.Z = posZ;
 
-            SpawnManager.MPSpawnVortex(p, strength, life);
+            SpawnManager.MPSpawnVortex(p, color, ttl);
             }
 
         catch
@@ -1264,13 +1264,13 @@ public static class NetworkManager
             for (int i = 0; i < entries; i++)
                 {
                 String name = netBuffer.ReadString();
-                // The first score travels in 0..256 and the other two as full Int32. All three are
-                // passed on as strings.
-                String score0 = netBuffer.ReadRangedInteger(0, 256).ToString();
-                String score1 = netBuffer.ReadInt32().ToString();
-                String score2 = netBuffer.ReadInt32().ToString();
+                // level travels in 0..256, kills and arenaScore as full Int32. All three are passed
+                // on as strings.
+                String level = netBuffer.ReadRangedInteger(0, 256).ToString();
+                String kills = netBuffer.ReadInt32().ToString();
+                String arenaScore = netBuffer.ReadInt32().ToString();
 
-                LogOffScreen.leaderBoard.AddEntry(name, score0, score1, score2);
+                LogOffScreen.leaderBoard.AddEntry(name, level, kills, arenaScore);
                 }
             }
 
@@ -1342,18 +1342,18 @@ public static class NetworkManager
         {
         try
             {
-            int zone;
+            int playerCount;
 
             // This always reads exactly 28 counts, one for each star-map node 0..27, so the map
             // needs at least 28 nodes. A count of 3 gives "< 3 Players >" and 0 gives "<->".
             for (int i = 0; i < 28; i++)
                 {
                 // Each zone count travels in 0..64.
-                zone = netBuffer.ReadRangedInteger(0, 64);
+                playerCount = netBuffer.ReadRangedInteger(0, 64);
 
-                if (zone > 0)
+                if (playerCount > 0)
                     {
-                    StarMapScreen.starMap.nodes[i].description = "< " + zone + " Players >";
+                    StarMapScreen.starMap.nodes[i].description = "< " + playerCount + " Players >";
                     }
 
                 else
@@ -1637,7 +1637,7 @@ public static class NetworkManager
             serverList.Clear();
 
             string r = reply;
-            // Lines are split on '\n' only. With CRLF endings the last field, port, keeps a
+            // Lines are split on '\n' only. With CRLF endings the last field, version, keeps a
             // trailing '\r'.
             string[] split = r.Split('\n');
 
@@ -1646,8 +1646,8 @@ public static class NetworkManager
                 if (split[i] != null)
                     {
                     // Lines shorter than 8 characters, or without exactly 5 comma-separated
-                    // fields, are skipped silently. The five fields are name, ip, yMax, yMin and
-                    // port, passed on as strings.
+                    // fields, are skipped silently. The five fields are name, ip, players, slots
+                    // and version, passed on as strings.
                     if (split[i].Length >= 8)
                         {
                         if (split[i].Contains(","))
@@ -1658,11 +1658,11 @@ public static class NetworkManager
                                 {
                                 string name = splitL[0];
                                 string ip = splitL[1];
-                                string yMax = splitL[2];
-                                string yMin = splitL[3];
-                                string port = splitL[4];
+                                string players = splitL[2];
+                                string slots = splitL[3];
+                                string version = splitL[4];
 
-                                serverList.Add(name, ip, yMax, yMin, port);
+                                serverList.Add(name, ip, players, slots, version);
                                 }
                             }
                         }
