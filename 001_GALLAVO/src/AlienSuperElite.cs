@@ -406,7 +406,7 @@ public class AlienSuperElite : GameObject
         }
         active = true;
 
-        Vector3 servPosition = new Vector3((int)px, 0, (int)pz);
+        Vector3 servPosition = new Vector3(px, 0, pz);
         
         // The distance is measured from the server position to the first space blob, not to this
         // ship's local position.

@@ -47,10 +47,10 @@ class ItemContextMenu
         // the mouse, to the right edge of the buttons and the bottom of the salvage button. The
         // icon width is also used vertically. Example: a 64 px icon with the mouse at (500,300)
         // gives left 468 and top 268.
-        left = focalPoint.X - ((float)bitMapFocalPoint.width * 0.5f);
-        right = focalPoint.X + (float)bitMapFocalPoint.width * 0.5f + buttonSalvage.width;
+        left = focalPoint.X - (bitMapFocalPoint.width * 0.5f);
+        right = focalPoint.X + bitMapFocalPoint.width * 0.5f + buttonSalvage.width;
 
-        top = focalPoint.Y - ((float)bitMapFocalPoint.width * 0.5f);
+        top = focalPoint.Y - (bitMapFocalPoint.width * 0.5f);
         bottom = focalPoint.Y + (265.0f * UIManager.uiScale) + buttonSalvage.height;
     }
 
@@ -72,15 +72,15 @@ class ItemContextMenu
         focalPoint.X = InputManager.mouseState.X;
         focalPoint.Y = InputManager.mouseState.Y;
         // Centres the focal icon on the mouse.
-        bitMapFocalPoint.SetPositionAbsolute(focalPoint.X - ((float)bitMapFocalPoint.width * 0.5f), focalPoint.Y - ((float)bitMapFocalPoint.width * 0.5f));
+        bitMapFocalPoint.SetPositionAbsolute(focalPoint.X - (bitMapFocalPoint.width * 0.5f), focalPoint.Y - (bitMapFocalPoint.width * 0.5f));
 
         // Must come after focalPoint is taken from the mouse, because the bounds are measured from
         // it.
         CalculateBounds();
 
         // The buttons sit right of the focal icon, 85 and 130 scaled units below the mouse.
-        buttonEquip.SetPositionAbsolute(focalPoint.X + ((float)bitMapFocalPoint.width * 0.5f), focalPoint.Y + (85.0f * UIManager.uiScale));
-        buttonSalvage.SetPositionAbsolute(focalPoint.X + ((float)bitMapFocalPoint.width * 0.5f), focalPoint.Y + (130.0f * UIManager.uiScale));
+        buttonEquip.SetPositionAbsolute(focalPoint.X + (bitMapFocalPoint.width * 0.5f), focalPoint.Y + (85.0f * UIManager.uiScale));
+        buttonSalvage.SetPositionAbsolute(focalPoint.X + (bitMapFocalPoint.width * 0.5f), focalPoint.Y + (130.0f * UIManager.uiScale));
     }
 
     public static void DeSpawn()

@@ -1636,10 +1636,9 @@ public static class NetworkManager
             // stay in the list.
             serverList.Clear();
 
-            string r = reply;
             // Lines are split on '\n' only. With CRLF endings the last field, version, keeps a
             // trailing '\r'.
-            string[] split = r.Split('\n');
+            string[] split = reply.Split('\n');
 
             for (int i = 0; i < split.Length; i++)
                 {
@@ -2692,7 +2691,6 @@ public static class NetworkManager
 
     public static string ToStringStatic()
         {
-        string result = "Status: ";
-        return result;
+        return "Status: ";
         }
     }

@@ -2555,7 +2555,7 @@ public class Player : GameObject
 
         //jump drive bar
         rect.Y -= 92;
-        percent = (float)teleportTimer / (float)teleportCoolDown;
+        percent = teleportTimer / teleportCoolDown;
         rect.Width = (int)(96f * percent);
         Globals.spriteBatch.Draw(TextureMgr.barTexture, rect, Color.Purple);
 
@@ -2598,7 +2598,7 @@ public class Player : GameObject
         rect.Width = 128;
         rect.Height = 8;
 
-        float percent = (float)tempTeleportDistance / (float)maxTeleportDistance;
+        float percent = tempTeleportDistance / maxTeleportDistance;
         rect.Width = (int)(128f * percent);
         Globals.spriteBatch.Draw(TextureMgr.barTexture, rect, Color.Purple);
     }

@@ -62,25 +62,25 @@ public static class ShipModsScreen {
         sBoxModPoints.SetText("Mod Points Available: " + Globals.player.modPoints.ToString());
 
         // Most mods show 5 % per level: armor level 4 reads "4 / max  [+20 %]".
-        modsArmor.SetValue(Globals.player.modArmor.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + ((int)(Globals.player.modArmor * 5)).ToString() + " %]");
-        modsArmorRepair.SetValue(Globals.player.modArmorRepair.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + ((int)(Globals.player.modArmorRepair * 5)).ToString() + " %]");
+        modsArmor.SetValue(Globals.player.modArmor.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + (Globals.player.modArmor * 5).ToString() + " %]");
+        modsArmorRepair.SetValue(Globals.player.modArmorRepair.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + (Globals.player.modArmorRepair * 5).ToString() + " %]");
 
-        modWeaponDamage.SetValue(Globals.player.modGuns.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + ((int)(Globals.player.modGuns * 5)).ToString() + " %]");
+        modWeaponDamage.SetValue(Globals.player.modGuns.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + (Globals.player.modGuns * 5).ToString() + " %]");
         // Gun cooldown is shown as 5 ms per level.
-        modWeaponCooldownMods.SetValue(Globals.player.modGunCooldown.ToString(), " / " + Globals.maxModValue.ToString() + "  [-" + ((int)(Globals.player.modGunCooldown * 5)).ToString() + " ms]");
+        modWeaponCooldownMods.SetValue(Globals.player.modGunCooldown.ToString(), " / " + Globals.maxModValue.ToString() + "  [-" + (Globals.player.modGunCooldown * 5).ToString() + " ms]");
         // Critical chance shows the level itself as the percentage.
-        modCriticalDamageMods.SetValue(Globals.player.modGunCritical.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + ((int)Globals.player.modGunCritical).ToString() + " %]");
+        modCriticalDamageMods.SetValue(Globals.player.modGunCritical.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + Globals.player.modGunCritical.ToString() + " %]");
 
-        modHullMods.SetValue(Globals.player.modHull.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + ((int)(Globals.player.modHull * 5)).ToString() + " %]");
-        modHullRepairMods.SetValue(Globals.player.modHullRepair.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + ((int)(Globals.player.modHullRepair * 5)).ToString() + " %]");
+        modHullMods.SetValue(Globals.player.modHull.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + (Globals.player.modHull * 5).ToString() + " %]");
+        modHullRepairMods.SetValue(Globals.player.modHullRepair.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + (Globals.player.modHullRepair * 5).ToString() + " %]");
 
-        modShieldMods.SetValue(Globals.player.modShields.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + ((int)(Globals.player.modShields * 5)).ToString() + " %]");
-        modShieldRepairMods.SetValue(Globals.player.modShieldRecharge.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + ((int)(Globals.player.modShieldRecharge * 5)).ToString() + " %]");
+        modShieldMods.SetValue(Globals.player.modShields.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + (Globals.player.modShields * 5).ToString() + " %]");
+        modShieldRepairMods.SetValue(Globals.player.modShieldRecharge.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + (Globals.player.modShieldRecharge * 5).ToString() + " %]");
 
         // Teleport range is 10 % per level.
-        modTeleportDistanceMods.SetValue(Globals.player.modTeleportRange.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + ((int)(Globals.player.modTeleportRange * 10)).ToString() + " %]");
+        modTeleportDistanceMods.SetValue(Globals.player.modTeleportRange.ToString(), " / " + Globals.maxModValue.ToString() + "  [+" + (Globals.player.modTeleportRange * 10).ToString() + " %]");
         // Teleport cooldown is 1400 ms per level: level 3 reads "-4200 ms".
-        modTeleportCooldownMods.SetValue(Globals.player.modTeleportCooldown.ToString(), " / " + Globals.maxModValue.ToString() + "  [-" + ((int)(Globals.player.modTeleportCooldown * 1400)).ToString() + " ms]");
+        modTeleportCooldownMods.SetValue(Globals.player.modTeleportCooldown.ToString(), " / " + Globals.maxModValue.ToString() + "  [-" + (Globals.player.modTeleportCooldown * 1400).ToString() + " ms]");
 
         uiContainer.Update();
 
