@@ -577,33 +577,33 @@ public class Player : GameObject
     {
         // Loaded values are clamped here before anything is derived from them: level to 1..200 and
         // each mod to 0..25.
-        Globals.ClampInt(ref level, 1, 200);
+        Globals.ClampInt(ref level, 1, Globals.maxPlayerLevel);
 
-        int minn = 0;
-        int maxm = 25;
-        Globals.ClampInt(ref modGuns, minn, maxm);
-        Globals.ClampInt(ref modGunCooldown, minn, maxm);
-        Globals.ClampInt(ref modGunCritical, minn, maxm);
-        Globals.ClampInt(ref modArmor, minn, maxm);
-        Globals.ClampInt(ref modArmorRepair, minn, maxm);
-        Globals.ClampInt(ref modHull, minn, maxm);
-        Globals.ClampInt(ref modHullRepair, minn, maxm);
-        Globals.ClampInt(ref modShields, minn, maxm);
-        Globals.ClampInt(ref modShieldRecharge, minn, maxm);
-        Globals.ClampInt(ref modTeleportRange, minn, maxm);
-        Globals.ClampInt(ref modTeleportCooldown, minn, maxm);
+        int minModLevel = 0;
+        int maxModLevel = Globals.maxModValue;
+        Globals.ClampInt(ref modGuns, minModLevel, maxModLevel);
+        Globals.ClampInt(ref modGunCooldown, minModLevel, maxModLevel);
+        Globals.ClampInt(ref modGunCritical, minModLevel, maxModLevel);
+        Globals.ClampInt(ref modArmor, minModLevel, maxModLevel);
+        Globals.ClampInt(ref modArmorRepair, minModLevel, maxModLevel);
+        Globals.ClampInt(ref modHull, minModLevel, maxModLevel);
+        Globals.ClampInt(ref modHullRepair, minModLevel, maxModLevel);
+        Globals.ClampInt(ref modShields, minModLevel, maxModLevel);
+        Globals.ClampInt(ref modShieldRecharge, minModLevel, maxModLevel);
+        Globals.ClampInt(ref modTeleportRange, minModLevel, maxModLevel);
+        Globals.ClampInt(ref modTeleportCooldown, minModLevel, maxModLevel);
 
-        int minq = 1;
-        int maxq = 1000;
+        int minComponentLevel = 1;
+        int maxComponentLevel = 1000;
         // Component levels are kept in 1..1000 before Install() runs, so installation always sees
         // a clamped level.
-        Globals.ClampInt(ref shieldCapacitor.level, minq, maxq);
-        Globals.ClampInt(ref shieldRecharger.level, minq, maxq);
-        Globals.ClampInt(ref armorPlating.level, minq, maxq);
-        Globals.ClampInt(ref armorRepairSystem.level, minq, maxq);
-        Globals.ClampInt(ref hullPlating.level, minq, maxq);
-        Globals.ClampInt(ref hullRepairSystem.level, minq, maxq);
-        Globals.ClampInt(ref weaponReactor.level, minq, maxq);
+        Globals.ClampInt(ref shieldCapacitor.level, minComponentLevel, maxComponentLevel);
+        Globals.ClampInt(ref shieldRecharger.level, minComponentLevel, maxComponentLevel);
+        Globals.ClampInt(ref armorPlating.level, minComponentLevel, maxComponentLevel);
+        Globals.ClampInt(ref armorRepairSystem.level, minComponentLevel, maxComponentLevel);
+        Globals.ClampInt(ref hullPlating.level, minComponentLevel, maxComponentLevel);
+        Globals.ClampInt(ref hullRepairSystem.level, minComponentLevel, maxComponentLevel);
+        Globals.ClampInt(ref weaponReactor.level, minComponentLevel, maxComponentLevel);
 
         shieldCapacitor.Install();
         shieldRecharger.Install();
@@ -2610,7 +2610,7 @@ public class Player : GameObject
 
     public void BuffToMaxLevel()
     {
-        if (level < 200)
+        if (level < Globals.maxPlayerLevel)
         {
             // Rank is raised to max first so the level cap no longer blocks. XP is bypassed, and
             // one mod point is added per level.
@@ -2618,7 +2618,7 @@ public class Player : GameObject
             {
                 GainRank();
             }
-            while (level < 200)
+            while (level < Globals.maxPlayerLevel)
             {
                 level++;
                 AchievementMgr.CheckLevel();
