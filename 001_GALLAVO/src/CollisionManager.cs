@@ -1283,8 +1283,8 @@ public static class CollisionManager
                 // Keeps the player's speed but points it straight away from the station, so a ship
                 // flying in leaves at the same speed. The snap then places it exactly on the 20000
                 // radius.
-                float morph = Globals.player.velocity.Length();
-                Globals.player.velocity = tempVec * morph;
+                float playerSpeed = Globals.player.velocity.Length();
+                Globals.player.velocity = tempVec * playerSpeed;
                 
 
                 // snap to boundary
@@ -1305,10 +1305,10 @@ public static class CollisionManager
 
                 Vector3 tempVec = Globals.player.position - d.position;
                 tempVec.Normalize();
-                float morph = Globals.player.velocity.Length();
+                float playerSpeed = Globals.player.velocity.Length();
                 // Keeps the player's speed, pointed away from the drone, then snaps the player to
                 // exactly 3000 from it.
-                Globals.player.velocity = tempVec * morph;
+                Globals.player.velocity = tempVec * playerSpeed;
 
 
                 // snap to boundary
@@ -1338,8 +1338,8 @@ public static class CollisionManager
                 {
                     Vector3 tempVec = Globals.player.position - Globals.alienStationList[k].position;
                     tempVec.Normalize();
-                    float morph = Globals.player.velocity.Length();
-                    Globals.player.velocity = tempVec * morph;
+                    float playerSpeed = Globals.player.velocity.Length();
+                    Globals.player.velocity = tempVec * playerSpeed;
 
                     // snap to boundary
                     tempVec *= collisionDistance;
@@ -1378,8 +1378,8 @@ public static class CollisionManager
                 {
                     Vector3 tempVec = Globals.player.position - Globals.pirateStationList[k].position;
                     tempVec.Normalize();
-                    float morph = Globals.player.velocity.Length();
-                    Globals.player.velocity = tempVec * morph;
+                    float playerSpeed = Globals.player.velocity.Length();
+                    Globals.player.velocity = tempVec * playerSpeed;
 
                     // snap to boundary
                     tempVec *= collisionDistance;
@@ -1413,10 +1413,10 @@ public static class CollisionManager
             {
                 Vector3 tempVec = Globals.player.position - Globals.npcShipList[k].position;
                 tempVec.Normalize();
-                float morph = Globals.player.velocity.Length();
+                float playerSpeed = Globals.player.velocity.Length();
                 // Same reflect-and-snap as stations, with a 5000 radius. It plays the no-damage
                 // sound because NPC bumps never hurt.
-                Globals.player.velocity = tempVec * morph;
+                Globals.player.velocity = tempVec * playerSpeed;
 
                 // snap to boundary
                 tempVec *= collisionDistance;
@@ -1447,19 +1447,19 @@ public static class CollisionManager
             {
                 Vector3 tempVec = Globals.player.position - Globals.otherPlayerList[k].position;
                 tempVec.Normalize();
-                float morph = Globals.player.velocity.Length();
+                float playerSpeed = Globals.player.velocity.Length();
                 // The other player's speed is read but never changed. Only the local player is
                 // redirected and moved.
-                float morph2 = Globals.otherPlayerList[k].velocity.Length();
-                Globals.player.velocity = tempVec * morph;
+                float otherSpeed = Globals.otherPlayerList[k].velocity.Length();
+                Globals.player.velocity = tempVec * playerSpeed;
 
                 // snap to boundary
                 tempVec *= collisionDistance;
                 Globals.player.position = Globals.otherPlayerList[k].position + tempVec;
 
-                // Fires only when both ships are at or above Player.maxThrust at contact. morph
-                // was read before the player's velocity was rewritten.
-                if (morph >= Player.maxThrust && morph2 >= Player.maxThrust)
+                // Fires only when both ships are at or above Player.maxThrust at contact.
+                // playerSpeed was read before the player's velocity was rewritten.
+                if (playerSpeed >= Player.maxThrust && otherSpeed >= Player.maxThrust)
                     AchievementMgr.CheckBumperCar();
 
             }
@@ -1551,8 +1551,8 @@ public static class CollisionManager
                 {
                     Vector3 tempVec = Globals.player.position - Globals.spaceBlobList[k].position;
                     tempVec.Normalize();
-                    float morph = Globals.player.velocity.Length();
-                    Globals.player.velocity = tempVec * morph;
+                    float playerSpeed = Globals.player.velocity.Length();
+                    Globals.player.velocity = tempVec * playerSpeed;
 
                     // snap to boundary
                     tempVec *= collisionDistance;

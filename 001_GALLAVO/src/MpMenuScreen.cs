@@ -58,8 +58,8 @@ public static class MpMenuScreen
                 StreamReader streamReader = new StreamReader(stream);
 
                 // put the response string into the server list
-                string jsonString = streamReader.ReadToEnd();
-                NetworkManager.ParseMasterServerListReply(jsonString);
+                string serverListText = streamReader.ReadToEnd();
+                NetworkManager.ParseMasterServerListReply(serverListText);
                 
                 streamReader.Close();
                 stream.Close();

@@ -2607,7 +2607,7 @@ public static class NetworkManager
             }
         }
 
-    public static void SendSquadronChatMsg(int playerID, string message)
+    public static void SendSquadronChatMsg(int recipientID, string message)
         {
         try
             {
@@ -2615,7 +2615,7 @@ public static class NetworkManager
 
             msgBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.squadronChat);
             // The recipient comes first, then the sender's own ID.
-            msgBuffer.WriteRangedInteger(0, 128, playerID);
+            msgBuffer.WriteRangedInteger(0, 128, recipientID);
             msgBuffer.WriteRangedInteger(0, 128, Globals.player.playerID);
             msgBuffer.Write(message);
 

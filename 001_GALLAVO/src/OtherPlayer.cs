@@ -311,17 +311,17 @@ public class OtherPlayer : GameObject
         rect.Height = 6;
         // Each bar's width is the fraction left times 96. For example, a current of 50 against a
         // max of 200 draws 24 px.
-        float products = (float)ship.currentShield / (float)ship.maxShield;
-        rect.Width = (int)(96f * products);
+        float percent = (float)ship.currentShield / (float)ship.maxShield;
+        rect.Width = (int)(96f * percent);
         Globals.spriteBatch.Draw(TextureMgr.barTexture, rect, Color.Blue);
         // Bars are 6 high and spaced 8 apart, which leaves a 2 px gap.
         rect.Y += 8;
-        products = (float)ship.currentArmor / (float)ship.maxArmor;
-        rect.Width = (int)(96f * products);
+        percent = (float)ship.currentArmor / (float)ship.maxArmor;
+        rect.Width = (int)(96f * percent);
         Globals.spriteBatch.Draw(TextureMgr.barTexture, rect, Color.Orange);
         rect.Y += 8;
-        products = (float)ship.currentHull / (float)ship.maxHull;
-        rect.Width = (int)(96f * products);
+        percent = (float)ship.currentHull / (float)ship.maxHull;
+        rect.Width = (int)(96f * percent);
         Globals.spriteBatch.Draw(TextureMgr.barTexture, rect, Color.Red);
     }
 
@@ -331,16 +331,16 @@ public class OtherPlayer : GameObject
         rect.Y = topLeftY;
         rect.Width = width;
         rect.Height = 8;
-        float products = (float)ship.currentShield / (float)ship.maxShield;
-        rect.Width = (int)(width * products);
+        float percent = (float)ship.currentShield / (float)ship.maxShield;
+        rect.Width = (int)(width * percent);
         Globals.spriteBatch.Draw(TextureMgr.barTexture, rect, Color.Blue);
         rect.Y += 10;
-        products = (float)ship.currentArmor / (float)ship.maxArmor;
-        rect.Width = (int)(width * products);
+        percent = (float)ship.currentArmor / (float)ship.maxArmor;
+        rect.Width = (int)(width * percent);
         Globals.spriteBatch.Draw(TextureMgr.barTexture, rect, Color.Orange);
         rect.Y += 10;
-        products = (float)ship.currentHull / (float)ship.maxHull;
-        rect.Width = (int)(width * products);
+        percent = (float)ship.currentHull / (float)ship.maxHull;
+        rect.Width = (int)(width * percent);
         Globals.spriteBatch.Draw(TextureMgr.barTexture, rect, Color.Red);
     }
 

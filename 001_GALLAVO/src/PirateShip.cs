@@ -168,7 +168,7 @@ public class PirateShip : GameObject
         float marginRemainder = 1.0f - ips;
         // Half of the remainder goes to boids, and the other half falls through to circle. At
         // level 10 that is 0.09 each.
-        float harmonicMean = marginRemainder * 0.50f;
+        float boidsChance = marginRemainder * 0.50f;
 
         float rand = RNG.GetRandomFloat(0.0f, 1.0f);
 
@@ -176,7 +176,7 @@ public class PirateShip : GameObject
         {
             this.aiCombatType = AICombatType.standard;
         }
-        else if (rand < ips + harmonicMean)
+        else if (rand < ips + boidsChance)
         {
             this.aiCombatType = AICombatType.boids;
         }
