@@ -802,7 +802,7 @@ public static class GALLAVOServer
             if (numOnline >= Globals.maxPlayers)
             {
                 NetBuffer buff = netServer.CreateBuffer();
-                buff.WriteRangedInteger(0, 128, 52);
+                buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.gameServerLoginReplySteam);
                 buff.WriteRangedInteger(0, 1, 0); // 0 = login denied 1 = logged in
                 buff.Write(" server is full.");
                 netServer.SendMessage(buff, sender, NetChannel.ReliableUnordered);
@@ -812,7 +812,7 @@ public static class GALLAVOServer
             else if (numOnline >= (Globals.maxPlayers - Globals.reserveSlots) && !isOnReserve)
             {
                 NetBuffer buff = netServer.CreateBuffer();
-                buff.WriteRangedInteger(0, 128, 52);
+                buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.gameServerLoginReplySteam);
                 buff.WriteRangedInteger(0, 1, 0);
                 buff.Write(" server is full, only reserved slots are open.");
                 netServer.SendMessage(buff, sender, NetChannel.ReliableUnordered);
@@ -821,7 +821,7 @@ public static class GALLAVOServer
             else if (isOnBan)
             {
                 NetBuffer buff = netServer.CreateBuffer();
-                buff.WriteRangedInteger(0, 128, 52);
+                buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.gameServerLoginReplySteam);
                 buff.WriteRangedInteger(0, 1, 0);
                 buff.Write(" that name is banned from this server.");
                 netServer.SendMessage(buff, sender, NetChannel.ReliableUnordered);
@@ -830,7 +830,7 @@ public static class GALLAVOServer
             else if (BanList.IPIsOnBanList(sender.RemoteEndpoint.Address.ToString()))
             {
                 NetBuffer buff = netServer.CreateBuffer();
-                buff.WriteRangedInteger(0, 128, 52);
+                buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.gameServerLoginReplySteam);
                 buff.WriteRangedInteger(0, 1, 0);
                 buff.Write(" that IP is banned from this server.");
                 netServer.SendMessage(buff, sender, NetChannel.ReliableUnordered);
@@ -839,7 +839,7 @@ public static class GALLAVOServer
             else if (version != Globals.version)
             {
                 NetBuffer buff = netServer.CreateBuffer();
-                buff.WriteRangedInteger(0, 128, 52);
+                buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.gameServerLoginReplySteam);
                 buff.WriteRangedInteger(0, 1, 0);
                 buff.Write(" wrong version, check for updates at updates.example.");
                 netServer.SendMessage(buff, sender, NetChannel.ReliableUnordered);
@@ -848,7 +848,7 @@ public static class GALLAVOServer
             else if (PlayerIsLoggedIn(steamID))
             {
                 NetBuffer buff = netServer.CreateBuffer();
-                buff.WriteRangedInteger(0, 128, 52);
+                buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.gameServerLoginReplySteam);
                 buff.WriteRangedInteger(0, 1, 0);
                 buff.Write(" account already logged in");
                 netServer.SendMessage(buff, sender, NetChannel.ReliableUnordered);
@@ -858,7 +858,7 @@ public static class GALLAVOServer
             {
                 DataBaseManager.CreateAccountSteam(name, steamID, sender.RemoteEndpoint.Address.ToString());
                 NetBuffer buff = netServer.CreateBuffer();
-                buff.WriteRangedInteger(0, 128, 52);
+                buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.gameServerLoginReplySteam);
                 buff.WriteRangedInteger(0, 1, 1); // 0 = login denied 1 = logged in
                 buff.Write(name + " logged in through steam.");
                 netServer.SendMessage(buff, sender, NetChannel.ReliableUnordered);
@@ -951,7 +951,7 @@ public static class GALLAVOServer
             {
                 //Send out server MOTD and player ID
                 NetBuffer buff = netServer.CreateBuffer();
-                buff.WriteRangedInteger(0, 128, 54);
+                buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.gameServerCharacterDataReplySteam);
                 buff.Write(motd);
                 buff.WriteRangedInteger(0, 128, myID);
                 netServer.SendMessage(buff, sender, NetChannel.ReliableUnordered);
@@ -996,7 +996,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 17);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.otherPlayerJoinedGame);
                     buff.WriteRangedInteger(0, 128, playerID);
                     buff.Write(playerList[playerID].name);
                     netServer.SendMessage(buff, playerList[i].netConnection, NetChannel.ReliableUnordered);
@@ -1479,7 +1479,7 @@ public static class GALLAVOServer
         try
         {
             NetBuffer buff = netServer.CreateBuffer();
-            buff.WriteRangedInteger(0, 128, 13);
+            buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.otherPlayerDetailedUpdate);
             buff.WriteRangedInteger(0, 128, 1);//Just one update in message
             buff.WriteRangedInteger(0, 128, from);
             buff.Write(playerList[from].name);
@@ -1509,7 +1509,7 @@ public static class GALLAVOServer
             try
             {
                 NetBuffer buff = netServer.CreateBuffer();
-                buff.WriteRangedInteger(0, 128, 13);
+                buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.otherPlayerDetailedUpdate);
                 buff.WriteRangedInteger(0, 128, numPlayersInZone - 1);
 
                 //Find other players
@@ -1568,7 +1568,7 @@ public static class GALLAVOServer
                     try
                     {
                         NetBuffer outBuffer = netServer.CreateBuffer();
-                        outBuffer.WriteRangedInteger(0, 128, 14);
+                        outBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.otherPlayerFired);
                         outBuffer.WriteRangedInteger(0, 128, playerID);
                         outBuffer.Write(px);
                         outBuffer.Write(pz);
@@ -1602,7 +1602,7 @@ public static class GALLAVOServer
                     try
                     {
                         NetBuffer outBuffer = netServer.CreateBuffer();
-                        outBuffer.WriteRangedInteger(0, 128, 15);
+                        outBuffer.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.otherPlayerFiredWarhead);
                         outBuffer.WriteRangedInteger(0, 128, playerID);
                         outBuffer.WriteRangedInteger(0, 256, level);
                         outBuffer.WriteRangedInteger(zoneMin, zoneMax, px);
@@ -1640,7 +1640,7 @@ public static class GALLAVOServer
         try
         {
             NetBuffer buff = netServer.CreateBuffer();
-            buff.WriteRangedInteger(0, 128, 19);
+            buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.otherPlayerCppnUpdate);
             buff.WriteRangedInteger(0, 128, senderID);
             buff.WriteRangedInteger(0, 2, slot);
             buff.WriteRangedInteger(0, 64, playerList[senderID].cppnArray[slot].nodes.Count);
@@ -1676,7 +1676,7 @@ public static class GALLAVOServer
         try
         {
             NetBuffer buff = netServer.CreateBuffer();
-            buff.WriteRangedInteger(0, 128, 9);
+            buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.playerCppnUpdate);
             buff.WriteRangedInteger(0, 2, slot);
             buff.Write(playerList[playerID].cppnArray[slot].id);
             buff.Write(playerList[playerID].cppnArray[slot].parentID);
@@ -1715,7 +1715,7 @@ public static class GALLAVOServer
             cgNEATManager.EvolveNewCPPN(cppn);
 
             NetBuffer buff = netServer.CreateBuffer();
-            buff.WriteRangedInteger(0, 128, 48);
+            buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.weaponDropReply);
             buff.WriteRangedInteger(zoneMin, zoneMax, px);
             buff.WriteRangedInteger(zoneMin, zoneMax, pz);
 
@@ -1756,7 +1756,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 32);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.spawnAlienStation);
                     buff.WriteRangedInteger(0, 128, stationID);
                     buff.WriteRangedInteger(0, 1024, level);
                     buff.WriteRangedInteger(zoneMin, zoneMax, px);
@@ -1780,7 +1780,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 30);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.spawnAlien);
                     buff.WriteRangedInteger(0, 128, alienID);
                     buff.WriteRangedInteger(0, 1024, level);
                     buff.WriteRangedInteger(0, Zone.maxAlienArchetype, archetype);
@@ -1810,7 +1810,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 31);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.spawnPirate);
                     buff.WriteRangedInteger(0, 128, pirateID);
                     buff.WriteRangedInteger(0, 1024, level);
                     buff.WriteRangedInteger(0, Zone.maxPirateArchetype, archetype);
@@ -1840,7 +1840,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 36);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.spawnGeonoid);
                     buff.WriteRangedInteger(0, 128, geonoidID);
                     buff.WriteRangedInteger(0, 1024, level);
                     buff.WriteRangedInteger(1, 3, type);
@@ -1867,7 +1867,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 46);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.fullZoneGeonoidSpawn);
                     int num = ZoneManager.zoneList[zoneID].currentGeonoidCount;
                     buff.WriteRangedInteger(0, 128, num);
                     for (int i = 0; i < ZoneManager.zoneList[zoneID].geonoidList.Length; i++)
@@ -1902,7 +1902,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 43);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.fullZoneAlienStationSpawn);
                     int num = ZoneManager.zoneList[zoneID].currentAlienStationCount;
                     buff.WriteRangedInteger(0, 128, num);
                     for (int i = 0; i < ZoneManager.zoneList[zoneID].alienStationList.Length; i++)
@@ -1935,7 +1935,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 41);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.fullZoneAlienSpawn);
                     int num = ZoneManager.zoneList[zoneID].currentAlienCount;
                     buff.WriteRangedInteger(0, 128, num);
                     for (int i = 0; i < ZoneManager.zoneList[zoneID].alienList.Length; i++)
@@ -1974,7 +1974,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 42);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.fullZonePirateSpawn);
                     int num = ZoneManager.zoneList[zoneID].currentPirateCount;
                     buff.WriteRangedInteger(0, 128, num);
                     for (int i = 0; i < ZoneManager.zoneList[zoneID].pirateList.Length; i++)
@@ -2012,7 +2012,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 33);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.spawnPirateStation);
                     buff.WriteRangedInteger(0, 128, stationID);
                     buff.WriteRangedInteger(0, 1024, level);
                     buff.WriteRangedInteger(zoneMin, zoneMax, px);
@@ -2036,7 +2036,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 35);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.spawnVortex);
                     buff.WriteRangedInteger(zoneMin, zoneMax, px);
                     buff.WriteRangedInteger(zoneMin, zoneMax, pz);
                     buff.WriteRangedInteger(1, 5, color);
@@ -2059,7 +2059,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 38);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.updateBlob);
                     buff.WriteRangedInteger(0, 1024, level);
                     buff.WriteRangedInteger(0, 2, color);
                     buff.Write(health);
@@ -2087,7 +2087,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 40);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.updateSuperElite);
                     buff.WriteRangedInteger(0, 1024, level);
                     buff.Write(health);
                     buff.WriteRangedInteger(0, 24, cppnIndex);
@@ -2116,7 +2116,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 44);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.fullZonePirateStationSpawn);
                     int num = ZoneManager.zoneList[zoneID].currentPirateStationCount;
                     buff.WriteRangedInteger(0, 128, num);
                     for (int i = 0; i < ZoneManager.zoneList[zoneID].pirateStationList.Length; i++)
@@ -2146,7 +2146,7 @@ public static class GALLAVOServer
             try
             {
                 NetBuffer buff = netServer.CreateBuffer();
-                buff.WriteRangedInteger(0, 128, 45);
+                buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.fullZoneVortexSpawn);
                 buff.WriteRangedInteger(zoneMin, zoneMax, ZoneManager.zoneList[zoneID].vortex.px);
                 buff.WriteRangedInteger(zoneMin, zoneMax, ZoneManager.zoneList[zoneID].vortex.pz);
                 buff.Write(ZoneManager.zoneList[zoneID].vortex.timer);
@@ -2191,7 +2191,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 18);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.otherPlayerLeftGame);
                     buff.WriteRangedInteger(0, 128, playerIndex);
                     buff.Write(playerList[playerIndex].name);
                     netServer.SendMessage(buff, playerList[i].netConnection, NetChannel.ReliableUnordered);
@@ -2254,7 +2254,7 @@ public static class GALLAVOServer
             try
             {
                 NetBuffer buff = netServer.CreateBuffer();
-                buff.WriteRangedInteger(0, 128, 11);
+                buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.otherPlayerPositionUpdate);
                 buff.WriteRangedInteger(0, 128, numPlayersInZone - 1);
 
                 foreach (Player p in playerList)
@@ -2311,7 +2311,7 @@ public static class GALLAVOServer
             try
             {
                 NetBuffer buff = netServer.CreateBuffer();
-                buff.WriteRangedInteger(0, 128, 12);
+                buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.otherPlayerStatusUpdate);
                 buff.WriteRangedInteger(0, 128, numPlayersInZone - 1);
 
                 foreach (Player p in playerList)
@@ -2346,7 +2346,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 20);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.chatMessage);
                     buff.WriteRangedInteger(0, 128, pid);
                     buff.Write(name);
                     buff.Write(message);
@@ -2365,7 +2365,7 @@ public static class GALLAVOServer
         try
         {
             NetBuffer buff = netServer.CreateBuffer();
-            buff.WriteRangedInteger(0, 128, 50);
+            buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.leaderBoardReply);
             //Write number of players (for iteration)
             int num = LeaderBoard.playerList.Count;
             buff.Write(num);
@@ -2393,7 +2393,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 16);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.otherPlayerDied);
                     buff.Write(victim);
                     buff.Write(killer);
                     buff.Write(bounty);
@@ -2438,7 +2438,7 @@ public static class GALLAVOServer
         try
         {
             NetBuffer buff = netServer.CreateBuffer();
-            buff.WriteRangedInteger(0, 128, 22);
+            buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.playersInEachZoneReply);
 
             for (int i = 0; i < playersInEachZoneCount.Length; i++)
             {
@@ -2484,7 +2484,7 @@ public static class GALLAVOServer
         try
         {
             NetBuffer buff = netServer.CreateBuffer();
-            buff.WriteRangedInteger(0, 128, 55);
+            buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.squadronInvite);
             buff.WriteRangedInteger(0, 128, pidFrom);
             buff.Write(playerList[pidFrom].name);
             netServer.SendMessage(buff, playerList[pidTo].netConnection, NetChannel.ReliableUnordered);
@@ -2522,7 +2522,7 @@ public static class GALLAVOServer
         try
         {
             NetBuffer buff = netServer.CreateBuffer();
-            buff.WriteRangedInteger(0, 128, 56);
+            buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.squadronInviteAccept);
             buff.WriteRangedInteger(0, 128, pidFrom);
             buff.Write(playerList[pidFrom].name);
             netServer.SendMessage(buff, playerList[pidTo].netConnection, NetChannel.ReliableUnordered);
@@ -2561,7 +2561,7 @@ public static class GALLAVOServer
         try
         {
             NetBuffer buff = netServer.CreateBuffer();
-            buff.WriteRangedInteger(0, 128, 57);
+            buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.squadronInviteDeny);
             buff.Write(name);
             buff.Write(reason);
             netServer.SendMessage(buff, playerList[pidTo].netConnection, NetChannel.ReliableUnordered);
@@ -2599,7 +2599,7 @@ public static class GALLAVOServer
         try
         {
             NetBuffer buff = netServer.CreateBuffer();
-            buff.WriteRangedInteger(0, 128, 58);
+            buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.squadronPlayerJoined);
             buff.WriteRangedInteger(0, 128, newPlayerID);
             buff.Write(playerList[newPlayerID].name);
             netServer.SendMessage(buff, playerList[recipientID].netConnection, NetChannel.ReliableUnordered);
@@ -2637,7 +2637,7 @@ public static class GALLAVOServer
         try
         {
             NetBuffer buff = netServer.CreateBuffer();
-            buff.WriteRangedInteger(0, 128, 59);
+            buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.squadronPlayerLeft);
             buff.WriteRangedInteger(0, 128, senderID);
             netServer.SendMessage(buff, playerList[recipientID].netConnection, NetChannel.ReliableUnordered);
         }
@@ -2675,7 +2675,7 @@ public static class GALLAVOServer
         try
         {
             NetBuffer buff = netServer.CreateBuffer();
-            buff.WriteRangedInteger(0, 128, 60);
+            buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.squadronChat);
             buff.Write(playerList[senderID].name);
             buff.Write(message);
             netServer.SendMessage(buff, playerList[recipientID].netConnection, NetChannel.ReliableUnordered);
@@ -2724,7 +2724,7 @@ public static class GALLAVOServer
         try
         {
             NetBuffer buff = netServer.CreateBuffer();
-            buff.WriteRangedInteger(0, 128, 61);
+            buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.arenaBeginMsg);
             buff.Write(secondsUntilArenaBegins);
             netServer.SendMessage(buff, playerList[playerID].netConnection, NetChannel.ReliableUnordered);
         }
@@ -2739,7 +2739,7 @@ public static class GALLAVOServer
         try
         {
             NetBuffer buff = netServer.CreateBuffer();
-            buff.WriteRangedInteger(0, 128, 62);
+            buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.arenaEndMsg);
             buff.Write(secondsUntilArenaEnds);
             netServer.SendMessage(buff, playerList[playerID].netConnection, NetChannel.ReliableUnordered);
         }
@@ -2758,7 +2758,7 @@ public static class GALLAVOServer
                 try
                 {
                     NetBuffer buff = netServer.CreateBuffer();
-                    buff.WriteRangedInteger(0, 128, 63);
+                    buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.arenaWinnerMsg);
                     buff.Write(playerID);
                     if (playerID < 0)
                     {
