@@ -291,13 +291,13 @@ public static class DataBaseManager
             successfulCharacterFileLoad = false;
         }
         // load CPPNs
-        string cppnFrameWeaponFile = Globals.IOPath + "\\" + "Accounts" + "\\" + steamID + "\\weapon1.txt";
+        string cppnMainWeaponFile = Globals.IOPath + "\\" + "Accounts" + "\\" + steamID + "\\weapon1.txt";
         string cppnMidWeaponFile = Globals.IOPath + "\\" + "Accounts" + "\\" + steamID + "\\weapon2.txt";
         string cppnBackWeaponFile = Globals.IOPath + "\\" + "Accounts" + "\\" + steamID + "\\weapon3.txt";
 
         // Slots 0, 1 and 2 map to weapon1, weapon2 and weapon3. cppnArray needs at least three
         // entries.
-        bool mainWeaponSuccess = p.cppnArray[0].LoadFromFile(cppnFrameWeaponFile, cgNEATManager.biasNode, cgNEATManager.biasValue);
+        bool mainWeaponSuccess = p.cppnArray[0].LoadFromFile(cppnMainWeaponFile, cgNEATManager.biasNode, cgNEATManager.biasValue);
         bool midWeaponSuccess = p.cppnArray[1].LoadFromFile(cppnMidWeaponFile, cgNEATManager.biasNode, cgNEATManager.biasValue);
         bool backWeaponSuccess = p.cppnArray[2].LoadFromFile(cppnBackWeaponFile, cgNEATManager.biasNode, cgNEATManager.biasValue);
 
@@ -391,12 +391,12 @@ public static class DataBaseManager
             successfulCharacterFileSave = false;
         }
         //save CPPNs
-        string cppnFrameWeaponFile = Globals.IOPath + "\\" + "Accounts" + "\\" + p.steamID.ToString() + "\\weapon1.txt";
+        string cppnMainWeaponFile = Globals.IOPath + "\\" + "Accounts" + "\\" + p.steamID.ToString() + "\\weapon1.txt";
         string cppnMidWeaponFile = Globals.IOPath + "\\" + "Accounts" + "\\" + p.steamID.ToString() + "\\weapon2.txt";
         string cppnBackWeaponFile = Globals.IOPath + "\\" + "Accounts" + "\\" + p.steamID.ToString() + "\\weapon3.txt";
 
         // The weapons are saved even when the character file failed to save.
-        bool mainWeaponSuccess = p.cppnArray[0].SaveToFile(cppnFrameWeaponFile);
+        bool mainWeaponSuccess = p.cppnArray[0].SaveToFile(cppnMainWeaponFile);
         bool midWeaponSuccess = p.cppnArray[1].SaveToFile(cppnMidWeaponFile);
         bool backWeaponSuccess = p.cppnArray[2].SaveToFile(cppnBackWeaponFile);
 

@@ -1167,11 +1167,11 @@ public static class GALLAVOServer
         {
             int pid = netServerBuffer.ReadRangedInteger(0, 128);
             int slot = netServerBuffer.ReadRangedInteger(0, 2);
-            // Read historical innovation number (connection id)
-            int connectionID = netServerBuffer.ReadInt32();
+            // Read the connection's position in the CPPN's connection list
+            int connectionIndex = netServerBuffer.ReadInt32();
             // Read new weight value
             float weight = netServerBuffer.ReadFloat();
-            playerList[pid].cppnArray[slot].ModifyConnection(connectionID, weight);
+            playerList[pid].cppnArray[slot].ModifyConnection(connectionIndex, weight);
             // Send Update
             SendCPPNUpdateForPlayerToZone(pid, slot);
         }
@@ -1245,9 +1245,9 @@ public static class GALLAVOServer
     {
         try
         {
-            int killingPlayerID = netServerBuffer.ReadRangedInteger(0, 128);
+            int zoneID = netServerBuffer.ReadRangedInteger(0, 128);
             int alienID = netServerBuffer.ReadRangedInteger(0, 128);
-            ZoneManager.DestroyAlien(killingPlayerID, alienID);
+            ZoneManager.DestroyAlien(zoneID, alienID);
             //Sent in Zone.DestroyAlien
         }
         catch
@@ -1260,9 +1260,9 @@ public static class GALLAVOServer
     {
         try
         {
-            int killingPlayerID = netServerBuffer.ReadRangedInteger(0, 128);
+            int zoneID = netServerBuffer.ReadRangedInteger(0, 128);
             int stationID = netServerBuffer.ReadRangedInteger(0, 128);
-            ZoneManager.DestroyAlienStation(killingPlayerID, stationID);
+            ZoneManager.DestroyAlienStation(zoneID, stationID);
         }
         catch
         {
@@ -1274,9 +1274,9 @@ public static class GALLAVOServer
     {
         try
         {
-            int killingPlayerID = netServerBuffer.ReadRangedInteger(0, 128);
+            int zoneID = netServerBuffer.ReadRangedInteger(0, 128);
             int pirateID = netServerBuffer.ReadRangedInteger(0, 128);
-            ZoneManager.DestroyPirate(killingPlayerID, pirateID);
+            ZoneManager.DestroyPirate(zoneID, pirateID);
         }
         catch
         {
@@ -1288,9 +1288,9 @@ public static class GALLAVOServer
     {
         try
         {
-            int killingPlayerID = netServerBuffer.ReadRangedInteger(0, 128);
+            int zoneID = netServerBuffer.ReadRangedInteger(0, 128);
             int stationID = netServerBuffer.ReadRangedInteger(0, 128);
-            ZoneManager.DestroyPirateStation(killingPlayerID, stationID);
+            ZoneManager.DestroyPirateStation(zoneID, stationID);
         }
         catch
         {
@@ -1302,9 +1302,9 @@ public static class GALLAVOServer
     {
         try
         {
-            int killingPlayerID = netServerBuffer.ReadRangedInteger(0, 128);
+            int zoneID = netServerBuffer.ReadRangedInteger(0, 128);
             int geonoidID = netServerBuffer.ReadRangedInteger(0, 128);
-            ZoneManager.DestroyGeonoid(killingPlayerID, geonoidID);
+            ZoneManager.DestroyGeonoid(zoneID, geonoidID);
         }
         catch
         {
@@ -1316,10 +1316,10 @@ public static class GALLAVOServer
     {
         try
         {
-            int killerID = netServerBuffer.ReadRangedInteger(-1, 128);
+            int attackerID = netServerBuffer.ReadRangedInteger(-1, 128);
             int zoneID = netServerBuffer.ReadRangedInteger(0, 128);
             int damage = netServerBuffer.ReadRangedInteger(0, 128000);
-            ZoneManager.SpaceBlobDamaged(zoneID, killerID, damage);
+            ZoneManager.SpaceBlobDamaged(zoneID, attackerID, damage);
         }
         catch
         {
@@ -1331,10 +1331,10 @@ public static class GALLAVOServer
     {
         try
         {
-            int killerID = netServerBuffer.ReadRangedInteger(-1, 128);
+            int attackerID = netServerBuffer.ReadRangedInteger(-1, 128);
             int zoneID = netServerBuffer.ReadRangedInteger(0, 128);
             int damage = netServerBuffer.ReadRangedInteger(0, 128000);
-            ZoneManager.SuperEliteDamaged(zoneID, killerID, damage);
+            ZoneManager.SuperEliteDamaged(zoneID, attackerID, damage);
         }
         catch
         {

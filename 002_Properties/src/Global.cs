@@ -302,10 +302,10 @@ public class CPPN
         }
     }
     // helper method to allow new weight to be specified.
-    public void ModifyConnection(int cid, float amount)
+    public void ModifyConnection(int connectionIndex, float weight)
     {
-        // cid is a position in connections. The weight is replaced, not shifted.
-        connections[cid].weight = amount;
+        // connectionIndex is a position in connections. The weight is replaced, not shifted.
+        connections[connectionIndex].weight = weight;
     }
     // Helper method to evolve the CPPN from the previous CPPN instance.
     public void EvolveFromTargetCPPN(CPPN cppnToEvolveFrom)
@@ -637,47 +637,47 @@ public class CPPN
             StreamReader inputFile = new StreamReader(fileName);
             // Header information
             char[] delimiters = new char[0];
-            string radioLine = inputFile.ReadLine();
+            string line = inputFile.ReadLine();
             // An empty separator array makes Split break the line on whitespace.
-            string[] args = radioLine.Split(delimiters);
+            string[] args = line.Split(delimiters);
             // A missing header line makes ReadLine return null and this parse throw, which lands
             // in the catch below.
             version = Int32.Parse(args[1]);
 
-            radioLine = inputFile.ReadLine();
-            args = radioLine.Split(delimiters);
+            line = inputFile.ReadLine();
+            args = line.Split(delimiters);
             id = Int32.Parse(args[1]);
 
-            radioLine = inputFile.ReadLine();
-            args = radioLine.Split(delimiters);
+            line = inputFile.ReadLine();
+            args = line.Split(delimiters);
             parentID = Int32.Parse(args[1]);
 
-            radioLine = inputFile.ReadLine();
-            args = radioLine.Split(delimiters);
+            line = inputFile.ReadLine();
+            args = line.Split(delimiters);
             generation = Int32.Parse(args[1]);
 
-            radioLine = inputFile.ReadLine();
-            args = radioLine.Split(delimiters);
+            line = inputFile.ReadLine();
+            args = line.Split(delimiters);
             inputs = Int32.Parse(args[1]);
 
-            radioLine = inputFile.ReadLine();
-            args = radioLine.Split(delimiters);
+            line = inputFile.ReadLine();
+            args = line.Split(delimiters);
             outputs = Int32.Parse(args[1]);
 
-            radioLine = inputFile.ReadLine();
-            args = radioLine.Split(delimiters);
+            line = inputFile.ReadLine();
+            args = line.Split(delimiters);
             shotsFired = Int32.Parse(args[1]);
 
-            radioLine = inputFile.ReadLine();
-            args = radioLine.Split(delimiters);
+            line = inputFile.ReadLine();
+            args = line.Split(delimiters);
             fitness = Int32.Parse(args[1]);
 
             // Entries go through AddNode and AddConnection, so anything past the caps, and any
             // duplicate connection, is dropped without error.
             while (inputFile.Peek() >= 0)
             {
-                radioLine = inputFile.ReadLine();
-                args = radioLine.Split(delimiters);
+                line = inputFile.ReadLine();
+                args = line.Split(delimiters);
                 // An unknown tag, including a blank line, empties the network and returns false.
                 // This path skips the spawning-pool fallback the catch uses.
                 if (args[0] == "node")

@@ -8,16 +8,16 @@ public static class LeaderBoard
     /// Rebuilt from scratch on every computation, and stays empty when no player is active.
     /// </summary>
     public static List<LeaderBoardEntry> playerList = new List<LeaderBoardEntry>();
-    private static float leaderBoardUpateTimer = 0.0f;
-    private static float leaderBoardUpateTime = 10000.0f;
+    private static float leaderBoardUpdateTimer = 0.0f;
+    private static float leaderBoardUpdateTime = 10000.0f;
 
     public static void Update()
     {
         // Recomputes once the timer passes 10000, then restarts from 0 and drops any overshoot.
-        leaderBoardUpateTimer += TimeMgr.timeElapsed;
-        if (leaderBoardUpateTimer > leaderBoardUpateTime)
+        leaderBoardUpdateTimer += TimeMgr.timeElapsed;
+        if (leaderBoardUpdateTimer > leaderBoardUpdateTime)
         {
-            leaderBoardUpateTimer = 0.0f;
+            leaderBoardUpdateTimer = 0.0f;
             ComputeLeaderBoard();
         }
     }

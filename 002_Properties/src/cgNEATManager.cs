@@ -523,7 +523,7 @@ public static class cgNEATManager
         uint weaponPickedUpCount = 0;
         uint totalShotsFired = 0;
         uint starterGunKills = 0;
-        int startWeaponKillsLevelOver50 = 0;
+        int starterWeaponsAboveLevel50 = 0;
         int maxGeneration = 0;
         int totalGenerations = 0;
         int totalEvolvedWeapons = 0;
@@ -538,7 +538,7 @@ public static class cgNEATManager
         {
             Player player = new Player();
             int playerLevel = 1;
-            int numberEvolvedWeapons = 0;
+            int numberStarterWeapons = 0;
 
             // Strips the root path so only the folder name remains; that name is used as the
             // account name.
@@ -593,16 +593,15 @@ public static class cgNEATManager
                     if (c.id < 10)
                     {
                         totalStarterWeapons++;
-                        // Despite its name, this counts the account's starter weapons (id below
-                        // 10). Summed below for players above level 50, it gives the number of
+                        // Summed below for players above level 50, this gives the number of
                         // starter weapons those players still hold.
-                        numberEvolvedWeapons++;
+                        numberStarterWeapons++;
                     }
                 }
 
                 if (playerLevel > 50)
                 {
-                    startWeaponKillsLevelOver50 += numberEvolvedWeapons;
+                    starterWeaponsAboveLevel50 += numberStarterWeapons;
                 }
             }   
         }
@@ -651,7 +650,7 @@ public static class cgNEATManager
                        "Total Starter Weapons: " + totalStarterWeapons.ToString() + Environment.NewLine +
                        "Total Shots by all weapons: " + totalShotsFired.ToString() + Environment.NewLine +
                        "Total Starter Gun Kills: " + starterGunKills.ToString() + Environment.NewLine +
-                       "Total Starter Guns Above Level 50: " + startWeaponKillsLevelOver50.ToString() + Environment.NewLine +
+                       "Total Starter Guns Above Level 50: " + starterWeaponsAboveLevel50.ToString() + Environment.NewLine +
                        "Max Generation: " + maxGeneration.ToString() + Environment.NewLine +
                        "Total Generations: " + totalGenerations.ToString() + Environment.NewLine +
                        "Average Shots Fired Per Gun: " + averageShotsFiredPerGun.ToString(System.Globalization.CultureInfo.InvariantCulture) + Environment.NewLine +
