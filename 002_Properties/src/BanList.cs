@@ -263,7 +263,7 @@ public static class BanList
 			//loop and print all banned names
 			foreach (string bannedName in nameBanList)
 			{
-				swBannedNames.WriteLine(bannedName.ToLower().ToString());
+				swBannedNames.WriteLine(bannedName.ToLower());
 			}
 
 			//flush the cached bits and close the filestream
@@ -294,7 +294,7 @@ public static class BanList
 			//loop and print all banned ips
 			foreach (string bannedIP in ipBanList)
 			{
-				swBannedIPs.WriteLine(bannedIP.ToString());
+				swBannedIPs.WriteLine(bannedIP);
 			}
 
 			//flush the cached bits and close the filestream

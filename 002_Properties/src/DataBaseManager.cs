@@ -466,7 +466,6 @@ public static class DataBaseManager
         {
             // do each thing
             Player tempPStat = new Player();
-            CPPN cppn = new CPPN();
 
             string steamID = dir.Replace(allAccountsDirectory, "");
 

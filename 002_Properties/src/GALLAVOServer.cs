@@ -1080,7 +1080,6 @@ public static class GALLAVOServer
             int pid = netServerBuffer.ReadRangedInteger(0, 128);
 
             int oldZoneID = playerList[pid].zoneID;
-            int oldshipIndex = playerList[pid].shipIndex;
             playerList[pid].name = netServerBuffer.ReadString();
             playerList[pid].level = netServerBuffer.ReadRangedInteger(0, 256);
             playerList[pid].shipIndex = netServerBuffer.ReadRangedInteger(0, 128);
@@ -1367,7 +1366,6 @@ public static class GALLAVOServer
         {
             int senderPID = netServerBuffer.ReadRangedInteger(0, 128);
             int slot = netServerBuffer.ReadRangedInteger(0, 2);
-            int oldShotsFired = playerList[senderPID].cppnArray[slot].shotsFired;
             playerList[senderPID].cppnArray[slot].Clear();
             playerList[senderPID].cppnArray[slot].id = netServerBuffer.ReadInt32();
             playerList[senderPID].cppnArray[slot].parentID = netServerBuffer.ReadInt32();
@@ -1868,8 +1866,7 @@ public static class GALLAVOServer
                 {
                     NetBuffer buff = netServer.CreateBuffer();
                     buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.fullZoneGeonoidSpawn);
-                    int num = ZoneManager.zoneList[zoneID].currentGeonoidCount;
-                    buff.WriteRangedInteger(0, 128, num);
+                    buff.WriteRangedInteger(0, 128, ZoneManager.zoneList[zoneID].currentGeonoidCount);
                     for (int i = 0; i < ZoneManager.zoneList[zoneID].geonoidList.Length; i++)
                     {
                         if (ZoneManager.zoneList[zoneID].geonoidList[i].active)
@@ -1903,8 +1900,7 @@ public static class GALLAVOServer
                 {
                     NetBuffer buff = netServer.CreateBuffer();
                     buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.fullZoneAlienStationSpawn);
-                    int num = ZoneManager.zoneList[zoneID].currentAlienStationCount;
-                    buff.WriteRangedInteger(0, 128, num);
+                    buff.WriteRangedInteger(0, 128, ZoneManager.zoneList[zoneID].currentAlienStationCount);
                     for (int i = 0; i < ZoneManager.zoneList[zoneID].alienStationList.Length; i++)
                     {
                         if (ZoneManager.zoneList[zoneID].alienStationList[i].active)
@@ -1936,8 +1932,7 @@ public static class GALLAVOServer
                 {
                     NetBuffer buff = netServer.CreateBuffer();
                     buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.fullZoneAlienSpawn);
-                    int num = ZoneManager.zoneList[zoneID].currentAlienCount;
-                    buff.WriteRangedInteger(0, 128, num);
+                    buff.WriteRangedInteger(0, 128, ZoneManager.zoneList[zoneID].currentAlienCount);
                     for (int i = 0; i < ZoneManager.zoneList[zoneID].alienList.Length; i++)
                     {
                         if (ZoneManager.zoneList[zoneID].alienList[i].active)
@@ -1975,8 +1970,7 @@ public static class GALLAVOServer
                 {
                     NetBuffer buff = netServer.CreateBuffer();
                     buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.fullZonePirateSpawn);
-                    int num = ZoneManager.zoneList[zoneID].currentPirateCount;
-                    buff.WriteRangedInteger(0, 128, num);
+                    buff.WriteRangedInteger(0, 128, ZoneManager.zoneList[zoneID].currentPirateCount);
                     for (int i = 0; i < ZoneManager.zoneList[zoneID].pirateList.Length; i++)
                     {
                         if (ZoneManager.zoneList[zoneID].pirateList[i].active)
@@ -2117,8 +2111,7 @@ public static class GALLAVOServer
                 {
                     NetBuffer buff = netServer.CreateBuffer();
                     buff.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.fullZonePirateStationSpawn);
-                    int num = ZoneManager.zoneList[zoneID].currentPirateStationCount;
-                    buff.WriteRangedInteger(0, 128, num);
+                    buff.WriteRangedInteger(0, 128, ZoneManager.zoneList[zoneID].currentPirateStationCount);
                     for (int i = 0; i < ZoneManager.zoneList[zoneID].pirateStationList.Length; i++)
                     {
                         if (ZoneManager.zoneList[zoneID].pirateStationList[i].active)

@@ -564,7 +564,7 @@ public class CPPN
                         {
                             if (j.from == m && nodes[j.to].row != -1.0f)
                             {
-                                nodes[m].row = ((float)nodes[k.from].row + (float)nodes[j.to].row) / 2.0f;
+                                nodes[m].row = (nodes[k.from].row + nodes[j.to].row) / 2.0f;
                                 lockout = false;
                             }
                         }

@@ -40,7 +40,7 @@ public class SpaceBlob
     {
         // Each velocity component is a random value in -1..1 scaled by level / 100, so a level 50
         // blob gets each axis in -0.5..0.5.
-        float percentage = (float)level / 100.0f;
+        float percentage = level / 100.0f;
         vx = RNG.GetRandomFloat(-1.0f, 1.0f);
         vz = RNG.GetRandomFloat(-1.0f, 1.0f);
         vx *= percentage;

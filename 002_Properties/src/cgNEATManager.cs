@@ -180,8 +180,7 @@ public static class cgNEATManager
         Globals.refToMain.WriteToCgNeatLog(Environment.NewLine + "New weapon evolution request.");
         if (rand < chanceToGetSpawningPoolWeapon)
         {
-            int r = RNG.GetRandomInt(10, maxSpawningPoolID);
-            c.LoadFromSpawningPool(r);
+            LoadRandomCPPNFromSpawningPool(c);
             Globals.refToMain.WriteToCgNeatLog("Choose SPAWNING POOL weapon r = " + rand.ToString(System.Globalization.CultureInfo.InvariantCulture));
             return;
         }
@@ -292,8 +291,7 @@ public static class cgNEATManager
                         {
                             // Starter weapons are never bred; a random spawning pool weapon
                             // replaces them.
-                            int r = RNG.GetRandomInt(10, maxSpawningPoolID);
-                            c.LoadFromSpawningPool(r);
+                            LoadRandomCPPNFromSpawningPool(c);
                             Globals.refToMain.WriteToCgNeatLog("Selected item is starter weapon, selecting from spawning pool.");
                         }
                         else
@@ -526,7 +524,6 @@ public static class cgNEATManager
         int starterWeaponsAboveLevel50 = 0;
         int maxGeneration = 0;
         int totalGenerations = 0;
-        int totalEvolvedWeapons = 0;
         int totalStarterWeapons = 0;
         int sumTotalPVPKills = 0;
         int maxPVPKills = 0;
