@@ -76,7 +76,7 @@ public static class GALLAVOServer
         {
             Globals.refToMain.WriteToErrorLog(" *Exception initializing server thread.");
         }
-    }//End of initialize
+    }//End of Initialize
 
     public static void LoadServerSettings()
     {
@@ -261,7 +261,7 @@ public static class GALLAVOServer
             SaveOnlineCharacters();
             backupTimer = 0;
         }//End of if save backup
-    }//End of SaveBackupTimer
+    }//End of UpdateBackupTimer
 
     public static void SaveOnlineCharacters()
     {
@@ -628,7 +628,7 @@ public static class GALLAVOServer
             advertiseTimer = 0;
             SendAdvertiseMessage();
         }//End of if
-    }//End of advertise
+    }//End of UpdateAdvertiseToMasterServer
 
     private static void ProcessIncomingClientMessages()
     {
@@ -667,7 +667,7 @@ public static class GALLAVOServer
                     break;
             }//End of type switch
         }//End of process new messages
-    }//End of ProcessIncomingMessages
+    }//End of ProcessIncomingClientMessages
 
     public static void ProcessOutGoingClientMessages()
     {
@@ -869,7 +869,7 @@ public static class GALLAVOServer
         {
             Globals.refToMain.WriteToConnectionLog(" *Exception processing account info for " + sender.RemoteEndpoint.ToString());
         }//End of try catch
-    }//End of ParseLoginRequestMessage
+    }//End of ParseLoginRequestMessageWithSteam
 
     public static bool PlayerIsLoggedIn(ulong steamID)
     {
@@ -884,7 +884,7 @@ public static class GALLAVOServer
             }
         }//End of for
         return false;
-    }//End of UserNameIsLoggedIn
+    }//End of PlayerIsLoggedIn
 
     public static void ParsePlayersInEachZoneRequest(NetConnection sender)
     {
@@ -912,7 +912,7 @@ public static class GALLAVOServer
         {
             Globals.refToMain.WriteToErrorLog(" *Exception parsing leaderboard request from " + sender.RemoteEndpoint.ToString());
         }
-    }//End of parse leaderboard request
+    }//End of ParseLeaderBoardRequest
 
     public static void ParsePlayerDataRequestMessageSteam(NetConnection sender)
     {
@@ -939,7 +939,7 @@ public static class GALLAVOServer
             sender.Disconnect("Server database error", 0f);
             Globals.refToMain.WriteToConnectionLog(" *Exception parsing character data request message from " + name + " - " + steamID.ToString() + " " + sender.RemoteEndpoint.ToString());
         }
-    }//End of ParsePlayerDataRequestMessage
+    }//End of ParsePlayerDataRequestMessageSteam
 
     public static void SendPlayerDataReplySteam(string name, ulong steamID, int zoneID, NetConnection sender)
     {
@@ -985,7 +985,7 @@ public static class GALLAVOServer
             sender.Disconnect("server database error", 0f);
             Globals.refToMain.WriteToConnectionLog(" *Exception sending character data reply to " + sender.RemoteEndpoint.ToString());
         }
-    }//End of LoadCharacterData
+    }//End of SendPlayerDataReplySteam
 
     public static void SendNewPlayerJoinedMessage(int playerID)
     {
@@ -1222,7 +1222,7 @@ public static class GALLAVOServer
                 }//End of if zones match
             }//End of if active
         }//End of for
-    }//End of SendPlayerInformationForPlayerToZone
+    }//End of SendDetailedUpdateForPlayerToZone
 
     public static void ParseChatMessage(NetConnection sender)
     {
@@ -1324,7 +1324,7 @@ public static class GALLAVOServer
         {
             Globals.refToMain.WriteToErrorLog(" *Exception parsing blob hit message for " + sender.RemoteEndpoint.ToString());
         }
-    }//End of hitBlob
+    }//End of ParseSpaceBlobHit
 
     public static void ParseSuperEliteHit(NetConnection sender)
     {
@@ -1495,7 +1495,7 @@ public static class GALLAVOServer
         {
             Globals.refToMain.WriteToErrorLog(" *Exception  sending detailed update for player " + from.ToString() + " to player " + to.ToString());
         }
-    }//End of SendDetailedUpdateForPlayer
+    }//End of SendDetailedUpdate
 
     public static void SendZoneDetailedUpdateToPlayer(int zoneID, int playerID)
     {
@@ -1631,7 +1631,7 @@ public static class GALLAVOServer
                 }
             }//End of for
         }
-    }//End of SendCPPNPositionUpdate
+    }//End of SendCPPNUpdateForPlayerToZone
 
     public static void SendPlayerCPPNUpdateToOtherPlayer(int senderID, int slot, int recipientID)
     {
@@ -1660,14 +1660,14 @@ public static class GALLAVOServer
         {
             Globals.refToMain.WriteToErrorLog(" *Exception sending CPPN messge from " + playerList[senderID].name + " for CPPN " + slot.ToString() + " to player " + recipientID.ToString());
         }
-    }//End of SendCPPNToPlayer
+    }//End of SendPlayerCPPNUpdateToOtherPlayer
 
     public static void SendCPPNsFromDatabaseToPlayer(int recipientID)
     {
         SendCPPNFromDatabaseToPlayer(recipientID, 0);
         SendCPPNFromDatabaseToPlayer(recipientID, 1);
         SendCPPNFromDatabaseToPlayer(recipientID, 2);
-    }//End of SendSavedCPPNsFromDatabaseToPlayer
+    }//End of SendCPPNsFromDatabaseToPlayer
 
     public static void SendCPPNFromDatabaseToPlayer(int playerID, int slot)
     {
@@ -1767,7 +1767,7 @@ public static class GALLAVOServer
                 }
             }
         }
-    }//End of SendSpawnStationMessage
+    }//End of SendSpawnAlienStationMessage
 
     public static void SendSpawnAlienMessage(int zoneID, int alienID, int level, int archetype, bool elite, AICombatType aiCombatType, int orbitalDirection, int orbitalDistance, int cppnID, int px, int pz)
     {
@@ -1797,7 +1797,7 @@ public static class GALLAVOServer
                 }
             }
         }
-    }//End of SendSpawnShipMessage
+    }//End of SendSpawnAlienMessage
 
     public static void SendSpawnPirateMessage(int zoneID, int pirateID, int level, int archetype, bool elite, AICombatType aiCombatType, int orbitalDirection, int orbitalDistance, int cppnID, int px, int pz)
     {
@@ -1827,7 +1827,7 @@ public static class GALLAVOServer
                 }
             }
         }
-    }//End of SendSpawnShipMessage
+    }//End of SendSpawnPirateMessage
 
     public static void SendSpawnGeonoidMessage(int zoneID, int geonoidID, int level, int type, int patrolDirection, int px, int pz)
     {
@@ -1887,7 +1887,7 @@ public static class GALLAVOServer
                 }
             }
         }
-    }//End of SendFullSpawnMessage
+    }//End of SendFullSpawnGeonoidsMessage
 
     public static void SendFullSpawnAlienStationsMessage(int zoneID, int playerID)
     {
@@ -1957,7 +1957,7 @@ public static class GALLAVOServer
                 }
             }
         }
-    }//End of SendFullSpawnMessage
+    }//End of SendFullSpawnAliensMessage
 
     public static void SendFullSpawnPiratesMessage(int zoneID, int playerID)
     {
@@ -1995,7 +1995,7 @@ public static class GALLAVOServer
                 }
             }
         }
-    }//End of SendFullSpawnMessage
+    }//End of SendFullSpawnPiratesMessage
 
     public static void SendSpawnPirateStationMessage(int zoneID, int stationID, int level, int px, int pz)
     {
@@ -2407,7 +2407,7 @@ public static class GALLAVOServer
     {
         //This is the id of the Server console.
         SendChatMessage(128, "Server Console", message);
-    }//End of Broadcast method
+    }//End of BroadCast method
 
     public static void UpdatePlayersInEachZoneCount()
     {
@@ -2423,7 +2423,7 @@ public static class GALLAVOServer
                 playersInEachZoneCount[playerList[i].zoneID]++;
             }
         }
-    }//End of UpdatePlayerCountInEachZone
+    }//End of UpdatePlayersInEachZoneCount
 
     public static void SendPlayersInEachZoneReply(int recipientID)
     {
@@ -2443,7 +2443,7 @@ public static class GALLAVOServer
         {
             Globals.refToMain.WriteToErrorLog(" *Exception sending players in each zone reply to player " + playerList[recipientID].name);
         }
-    }//End of SendPlayerCountMessage
+    }//End of SendPlayersInEachZoneReply
 
     public static void ParseSquadronInviteMsg()
     {
