@@ -2365,7 +2365,7 @@ public static class CollisionManager
                 n = SpatialHashManager.hashTable[i, j].alienShips[a];
 
                 p = SpatialHashManager.hashTable[i, j].otherPlayerProjectiles[b];
-                if (Globals.otherPlayerProjectileList[p].active)
+                if (Globals.otherPlayerProjectileList[p].active && Globals.alienShipList[n].active && !Globals.alienShipList[n].landing)
                 {
                     Vector2 one = new Vector2(Globals.alienShipList[n].position.X, Globals.alienShipList[n].position.Z);
                     Vector2 two = new Vector2(Globals.otherPlayerProjectileList[p].position.X, Globals.otherPlayerProjectileList[p].position.Z);
@@ -2401,7 +2401,7 @@ public static class CollisionManager
 
                 p = SpatialHashManager.hashTable[i, j].otherPlayerProjectiles[b];
 
-                if (Globals.otherPlayerProjectileList[p].active)
+                if (Globals.otherPlayerProjectileList[p].active && Globals.pirateShipList[n].active && !Globals.pirateShipList[n].landing)
                 {
                     Vector2 one = new Vector2(Globals.pirateShipList[n].position.X, Globals.pirateShipList[n].position.Z);
                     Vector2 two = new Vector2(Globals.otherPlayerProjectileList[p].position.X, Globals.otherPlayerProjectileList[p].position.Z);
@@ -2435,7 +2435,7 @@ public static class CollisionManager
 
                 p = SpatialHashManager.hashTable[i, j].otherPlayerProjectiles[b];
 
-                if (Globals.otherPlayerProjectileList[p].active)
+                if (Globals.otherPlayerProjectileList[p].active && Globals.geonoidList[n].active && !Globals.geonoidList[n].landing)
                 {
                     Vector2 one = new Vector2(Globals.geonoidList[n].position.X, Globals.geonoidList[n].position.Z);
                     Vector2 two = new Vector2(Globals.otherPlayerProjectileList[p].position.X, Globals.otherPlayerProjectileList[p].position.Z);
@@ -3933,21 +3933,23 @@ public static class CollisionManager
                 n = SpatialHashManager.hashTable[i, j].pirateProjectiles[a];
 
                 p = SpatialHashManager.hashTable[i, j].alienShips[b];
-
-                distance = Vector3.Distance(Globals.pirateProjectileList[n].position, Globals.alienShipList[p].position);
-                if (distance < collisionDistance)
+                if (Globals.alienShipList[p].active && !Globals.alienShipList[p].landing)
                 {
-                    Globals.alienShipList[p].TakeDamage(Globals.pirateProjectileList[n].damage, Globals.pirateProjectileList[n].owner);
 
-                    // also tell the player he hit them
-                    UIManager.SpawnFloatingTextDamageByOther(Globals.pirateProjectileList[n].damage, Globals.pirateProjectileList[n].position, i, j);
+                    distance = Vector3.Distance(Globals.pirateProjectileList[n].position, Globals.alienShipList[p].position);
+                    if (distance < collisionDistance)
+                    {
+                        Globals.alienShipList[p].TakeDamage(Globals.pirateProjectileList[n].damage, Globals.pirateProjectileList[n].owner);
 
-                    SpawnManager.SpawnProjectileImpact(Globals.pirateProjectileList[n].position, Globals.pirateProjectileList[n].color, i, j);
+                        // also tell the player he hit them
+                        UIManager.SpawnFloatingTextDamageByOther(Globals.pirateProjectileList[n].damage, Globals.pirateProjectileList[n].position, i, j);
 
-                    Globals.pirateProjectileList[n].active = false;
-                    SoundManager.ShipDamaged(i, j);
+                        SpawnManager.SpawnProjectileImpact(Globals.pirateProjectileList[n].position, Globals.pirateProjectileList[n].color, i, j);
+
+                        Globals.pirateProjectileList[n].active = false;
+                        SoundManager.ShipDamaged(i, j);
+                    }
                 }
-                
             }
         }
     }

@@ -373,6 +373,25 @@ public class MultiplayerTests
             server.Send(spawn);
             Frames(10);
             Assert.Equal(GeonoidType.mononoid, Globals.geonoidList[0].type);
+
+            // Another player's shot spares an alien ship still warping in.
+            AlienShip alien = Globals.alienShipList.Find(a => !a.active);
+            game.Do(() => GallavoClient1._2.SpawnManager.SpawnAlienShip(new Microsoft.Xna.Framework.Vector3(3000, 0, 4000), 0, 1, false, null));
+            int hull = alien.ship.currentHull;
+            NetBuffer fire = server.net.CreateBuffer();
+            fire.WriteRangedInteger(0, 128, (int)GALLAVOMessageType.otherPlayerFired);
+            fire.WriteRangedInteger(0, 128, 5);
+            fire.Write(3000f);
+            fire.Write(4000f);
+            fire.Write(0f);
+            fire.WriteRangedInteger(0, 4, 0);
+            fire.WriteRangedInteger(0, 32000, 30000);
+            for (int i = 0; i < 3; i++) fire.Write(0f);
+            server.Send(fire);
+            Frames(10);
+            Assert.Contains(Globals.otherPlayerProjectileList, p => p.ownerID == 5 && p.damage == 30000);
+            Assert.True(alien.active);
+            Assert.Equal(hull, alien.ship.currentHull);
             game.Do(() => StateManager.BeginStateAtMainMenu());
         }
     }

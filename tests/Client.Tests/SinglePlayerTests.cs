@@ -345,6 +345,28 @@ public class SinglePlayerTests
         });
     }
 
+    /// <summary>
+    /// A pirate's shot spares an alien ship still warping in, as every other shot does.
+    /// </summary>
+    [Fact]
+    public void PirateShotSparesAnAlienShipStillWarpingIn()
+    {
+        game.Do(() =>
+        {
+            StartCampaign();
+            Vector3 at = P.position + new Vector3(0, 0, -15000);
+            AlienShip alien = Globals.alienShipList.Find(a => !a.active);
+            SpawnManager.SpawnAlienShip(at, 0, 1, false, null);
+            int hull = alien.ship.currentHull;
+            SpawnManager.SpawnPirateProjectile(at, Vector3.Zero, 1000000, null);
+
+            CollisionManager.CollideAllObjects();
+
+            Assert.True(alien.active);
+            Assert.Equal(hull, alien.ship.currentHull);
+        });
+    }
+
     [Fact]
     public void GeonoidShotPastTheMapEdgeIsRetired()
     {
